@@ -70,9 +70,11 @@ namespace UnityEngine
             foreach (var child in go.transform.children) Gather(child.gameObject, includeInactive, list);
         }
 
-        // Calls the method (any visibility, 0 or 1 parameter) on every MonoBehaviour of this object that has it.
+        // Calls the method (any visibility, 0 or 1 parameter) on every MonoBehaviour of this object that has it;
+        // as Unity, nothing is sent to an object that is not active in the hierarchy.
         public void SendMessage(string methodName, object value = null)
         {
+            if (!activeInHierarchy) return;
             foreach (var c in components.ToArray())
             {
                 var m = c is MonoBehaviour ? Engine.FindMessage(c.GetType(), methodName) : null;
