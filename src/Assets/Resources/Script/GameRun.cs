@@ -4,7 +4,7 @@ using ClientSocket;
 using System;
 using LitJson;
 using System.Collections.Generic;
-using ConstString;
+using static ConstString;
 public delegate void MjClick(Majiang val, int way);
 
 public class GameRun : MonoBehaviour 

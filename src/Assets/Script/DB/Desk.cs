@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using clientsocket;
+using ClientSocket;
 using System.Linq;//排序
 
 public class uiHuPai : MonoBehaviour

@@ -1,0 +1,6 @@
+namespace ClientSocket.GameNet
+{
+    public class GameSocket
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class LbsbtnActivity : MonoBehaviour
+{
+    public void show(int a0) { }
+    public void close() { }
+}

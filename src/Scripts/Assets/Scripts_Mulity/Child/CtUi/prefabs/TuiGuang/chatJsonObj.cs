@@ -1,0 +1,13 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class chatJsonObj
+{
+    public string result;
+    public string msg;
+    public string arr0;
+    public string arr1;
+    public smstotime arr8;
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class jdUidinfor
+{
+    public string result;
+    public string msg;
+    public jdUidinforItem[] arr8;
+}
