@@ -5,5 +5,5 @@ using UnityEngine;
 
 public enum Desk_Type
 {
-    RoukDesk,
+    RoukDesk = 1,   //房卡桌, 同GameDef.DESKTYPE.FRIEND
 }
