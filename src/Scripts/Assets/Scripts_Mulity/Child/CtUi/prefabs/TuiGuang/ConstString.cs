@@ -21,7 +21,7 @@ public class ConstString
         public static string strCanSai2 = "VIP玩家才能使用4倍加倍";
         public static string strCreateDeskTip = "房间创建成功，房间密码：{0}";
         public static string strCaifuIndex = "财富第{0}名";
-        public static string strCaifuIndex1 = "财富第{0}名";
+        public static string strCaifuIndex1 = "第{0}名";
         public static string strChuanSong = "正在发送...";
         public static string strDelete = "删除";
         public static string strHaoyou = "好友";
@@ -34,7 +34,7 @@ public class ConstString
         public static string strNewMsg = "有新消息";
         public static string strNetBad = "网络异常，请稍后再试";
         public static string strMissConnaction = "与服务器的连接已断开";
-        public static string strSendTo = "送给 ";
+        public static string strSendTo = "送给";
         public static string strYuYin = "[语音]";
         public static string strcurrDiJin = "当前底金：{0}";
         public static string strYuYinBtn = "按住说话";
