@@ -7,13 +7,20 @@ public static class GameConfig
 {
     public static SrcItemConfig SrcItemList;
     public static List<ShopItem> ShopList;
-    public static string LbsCaiShenCost;
-    public static string GameName;
-    public static int GameId;
-    public static string GameDataPath;
-    public static string ImgDataPath;
-    public static string URL_UpLoadYuYin;
-    public static string URL_GameAdPic;
+    public static string LbsCaiShenCost = "10000_0";   //拜财神花费: 数量_货币序号
+    public static string GameName = "LiaoningMJ";
+    public static int GameId = 1001;
+    public static string GameDataPath = Application.persistentDataPath + "/data/";
+    public static string ImgDataPath = Application.persistentDataPath + "/img/";
+    //web 服务器地址: 环境变量 MJ_WEB_URL, 默认本机
+    public static string WebUrl = Environment.GetEnvironmentVariable("MJ_WEB_URL") ?? "http://127.0.0.1:7002/";
+    public static string URL_GameAdPic { get { return WebUrl + "file/ad/{0}/{1}"; } }
+    public static string URL_HeadImg { get { return WebUrl + "file/head/"; } }
+    public static string URL_UpLoadYuYin { get { return WebUrl + "upload"; } }
+    public static string URL_Friend { get { return WebUrl + "friend"; } }
+    public static string URL_Gift { get { return WebUrl + "gift"; } }
+    public static string URL_LBS { get { return WebUrl + "lbs"; } }
+    public static string URL_DayTask { get { return WebUrl + "task"; } }
     public enum SendGiftType
     {
         TYPE_MENG = 1,

@@ -2,17 +2,181 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using LitJson;
 
 public delegate void MyChatOper(string jsontext, int oper, string fuid, string sms);
+/// <summary>
+/// 好友/聊天/礼物的 web 操作, 结果以事件返回
+/// </summary>
 public class OperWWW : MonoBehaviour
 {
-    public static OperWWW Self { get; set; }
-    public static string[] Room_AdName;
+    public static OperWWW Self;
+    /// <summary>
+    /// 房间广告图片名, [3] 为牌桌广告, "false" 表示不加载
+    /// </summary>
+    public static string[] Room_AdName = new string[] { "false", "false", "false", "gamead.png" };
     public event MyGetGiftOper event_mygetgiftoper;
     public event MyChatOper event_mychatoper;
-    public string showTimestr(string a0, int a1) { throw new System.NotImplementedException(); }
-    public int ConvertDateTimeInt(DateTime a0) { throw new System.NotImplementedException(); }
-    public void friendOper(int a0, string a1, string a2, bool a3) { }
-    public void get_send_giftOper(int a0, ItemSrc a1, string a2, string a3) { }
-    public void Send_HiddenGift(int a0, ShopItem a1, string a2, string a3) { }
+
+    class ListJson<T> : BaseJsonObj
+    {
+        public List<T> arr8;
+    }
+
+    void Awake()
+    {
+        Self = this;
+    }
+
+    public string showTimestr(string unixTime, int type)
+    {
+        DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+        return startTime.AddSeconds(long.Parse(unixTime)).ToString("MM-dd HH:mm");
+    }
+
+    public int ConvertDateTimeInt(DateTime time)
+    {
+        return MyChatItem.ConvertDateTimeInt(time);
+    }
+
+    /// <summary>
+    /// 带上自己 uid 的表单
+    /// </summary>
+    public WWWForm MyForm(int oper)
+    {
+        Player p = Desk.Players[0];
+        WWWForm form = new WWWForm();
+        form.AddField("oper", oper);
+        form.AddField("uid", p.Uid);
+        form.AddField("pwd", p.pwdMd5 ?? string.Empty);
+        return form;
+    }
+
+    /// <summary>
+    /// 好友操作: 2 加好友 3 删除好友 5 聊天 6 查玩家 10 发消息 (msg "0": 打开聊天, 消息已读); 结果由 event_mychatoper 返回
+    /// </summary>
+    public void friendOper(int oper, string fuid, string msg, bool noUse)
+    {
+        WWWForm form = FriendForm(oper, fuid);
+        form.AddField("msg", msg);
+        StartCoroutine(GameWWW.LyxWWW(GameConfig.URL_Friend, form, 1, 10, 0, (result, btime, etime, delaytime, www, arg) =>
+        {
+            if (oper == 10 && msg == "0")
+                return;
+            if (event_mychatoper != null)
+                event_mychatoper(www.text, oper, fuid, msg);
+        }, null));
+    }
+
+    /// <summary>
+    /// 列表请求, 回调 arr8 的行, 请求失败为 null
+    /// </summary>
+    public void GetList<T>(string url, WWWForm form, Action<List<T>> callback)
+    {
+        StartCoroutine(GameWWW.LyxWWW(url, form, 3, 10, 0, (result, btime, etime, delaytime, www, arg) =>
+        {
+            List<T> list = null;
+            try
+            {
+                list = JsonMapper.ToObject<ListJson<T>>(www.text).arr8;
+            }
+            catch (Exception)
+            {
+            }
+            callback(list);
+        }, null));
+    }
+
+    WWWForm FriendForm(int oper, string fuid)
+    {
+        WWWForm form = MyForm(oper);
+        form.AddField("fuid", fuid);
+        return form;
+    }
+
+    /// <summary>
+    /// 好友列表, msg 为好友未读的最后一条消息
+    /// </summary>
+    public void GetFriendList(Action<List<MyFriendStore>> callback)
+    {
+        GetList(GameConfig.URL_Friend, FriendForm(20, string.Empty), callback);
+    }
+
+    /// <summary>
+    /// 邮件: 收到的消息, 新的在前, time 为显示时间
+    /// </summary>
+    public void GetMailList(Action<List<MyFriendStore>> callback)
+    {
+        GetList<MyFriendStore>(GameConfig.URL_Friend, FriendForm(21, string.Empty), list =>
+        {
+            if (list != null)
+                foreach (MyFriendStore m in list)
+                    m.time = showTimestr(m.time, 0);
+            callback(list);
+        });
+    }
+
+    /// <summary>
+    /// 邮件: 自己送出的礼物
+    /// </summary>
+    public void GetSendGiftList(Action<List<SendListItem>> callback)
+    {
+        GetList(GameConfig.URL_Friend, FriendForm(22, string.Empty), callback);
+    }
+
+    /// <summary>
+    /// 玩家收到的礼物, 由 event_mygetgiftoper (eventid 2, ret 1 成功) 返回
+    /// </summary>
+    public void GetGiftRec(string fuid)
+    {
+        GetList<giftrec>(GameConfig.URL_Friend, FriendForm(23, fuid), list =>
+        {
+            if (event_mygetgiftoper != null)
+                event_mygetgiftoper(2, list != null ? 1 : 0, string.Empty, list ?? new List<giftrec>());
+        });
+    }
+
+    /// <summary>
+    /// 送背包里的礼物
+    /// </summary>
+    public void get_send_giftOper(int oper, ItemSrc item, string fuid, string nick)
+    {
+        WWWForm form = FriendForm(oper, fuid);
+        form.AddField("nick", nick);
+        form.AddField("toolid", item.Srcid);
+        SendGift(oper, form);
+    }
+
+    /// <summary>
+    /// 买了直接送
+    /// </summary>
+    public void Send_HiddenGift(int oper, ShopItem item, string fuid, string nick)
+    {
+        WWWForm form = FriendForm(oper, fuid);
+        form.AddField("nick", nick);
+        form.AddField("buy", 1);
+        form.AddField("cointype", item.CoinType);
+        form.AddField("coinval", item.CoinVal.ToString());
+        SendGift(oper, form);
+    }
+
+    /// <summary>
+    /// 送礼结果由 event_mygetgiftoper (eventid 为 oper, ret 1 成功, desc 为服务器的 msg) 返回
+    /// </summary>
+    void SendGift(int oper, WWWForm form)
+    {
+        StartCoroutine(GameWWW.LyxWWW(GameConfig.URL_Gift, form, 1, 10, 0, (result, btime, etime, delaytime, www, arg) =>
+        {
+            BaseJsonObj obj = null;
+            try
+            {
+                obj = JsonMapper.ToObject<BaseJsonObj>(www.text);
+            }
+            catch (Exception)
+            {
+            }
+            if (event_mygetgiftoper != null)
+                event_mygetgiftoper(oper, obj != null && obj.result == "0" ? 1 : 0, obj != null ? obj.msg : www.error, null);
+        }, null));
+    }
 }

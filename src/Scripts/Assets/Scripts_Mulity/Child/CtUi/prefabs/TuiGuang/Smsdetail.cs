@@ -7,5 +7,5 @@ public class Smsdetail
 {
     public Smsdetail() { }
     public string fuid;
-    public List<smstotime> msgs;
+    public List<smstotime> msgs = new List<smstotime>();
 }

@@ -3,10 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class chatJsonObj
+public class chatJsonObj : BaseJsonObj
 {
-    public string result;
-    public string msg;
     public string arr0;
     public string arr1;
     public smstotime arr8;

@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class jdUidinfor
+public class jdUidinfor : BaseJsonObj
 {
-    public string result;
-    public string msg;
     public jdUidinforItem[] arr8;
 }
