@@ -14,6 +14,8 @@ public static class GameConfig
     public static string ImgDataPath;
     public static string URL_UpLoadYuYin;
     public static string URL_GameAdPic;
+    public static string GameServerHost = Environment.GetEnvironmentVariable("MJ_GAME_HOST") ?? "127.0.0.1";
+    public static int GameServerPort = int.Parse(Environment.GetEnvironmentVariable("MJ_GAME_PORT") ?? "7001");
     public enum SendGiftType
     {
         TYPE_MENG = 1,

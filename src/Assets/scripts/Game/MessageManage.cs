@@ -1,10 +1,30 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+using ClientSocket.GameNet;
 using UnityEngine;
 
 public static class MessageManage
 {
-    public static void InitMessageHead(MessageDate a0, byte a1, byte a2) { }
-    public static void SendMessage(MessageDate a0) { }
+    public static GameSocket Socket;
+
+    /// <summary>连接游戏服务器 (地址取自 GameConfig)</summary>
+    public static void Connect()
+    {
+        Socket = new GameSocket();
+        Socket.Connect(GameConfig.GameServerHost, GameConfig.GameServerPort);
+    }
+
+    public static void InitMessageHead(MessageDate d, byte cmd, byte scmd)
+    {
+        d.MessageCmd = cmd;
+        d.MessageSCmd = scmd;
+    }
+
+    public static void SendMessage(MessageDate d)
+    {
+        if (Socket == null)
+        {
+            Debug.LogWarning("MessageManage: not connected, " + d.MessageCmd + "-" + d.MessageSCmd + " dropped");
+            return;
+        }
+        Socket.Send(d.ToFrame());
+    }
 }

@@ -10,12 +10,13 @@ public class Player
     public string Nick;
     public string HeadImgName;
     public string TouX;
-    public string Newhead;
+    public string Newhead = string.Empty;
     public string Userid;
     public string pwdMd5;
     public int sp;
     public int Gameid;
     public int Deskid;
+    public byte SiteId;//服务器座位号
     public byte State;
     public byte PlayerIndex;
     public bool IsReConnect;
@@ -26,6 +27,11 @@ public class Player
     public long m_Coin3;
     public int VipLevel;
     public PlayerVipInfo VipInfo;
-    public PlayerBag Bag;
-    public long GetCoin(byte a0) { throw new System.NotImplementedException(); }
+    public PlayerBag Bag = new PlayerBag();
+
+    /// <summary>货币: 0=金币 1=积成就币</summary>
+    public long GetCoin(byte coinType)
+    {
+        return coinType == 1 ? m_Coin1 : m_Coin0;
+    }
 }
