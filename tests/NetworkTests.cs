@@ -46,7 +46,7 @@ public class NetworkTests : IDisposable
         server.Send("1 1 b:3 i:1001 s:Zhang San s:h2 s: s:md5 l:5000 l:7 l:9 b:2");
         server.Send("1 2 b:2 i:0 b:2 l:100 l:10 i:-1 b:1 l:9000");
         server.Send("1 3 b:2 i:3 i:4 i:4 i:1");
-        server.Send("2 11 b:0 b:0 i:1 b:0 i:50 s:ok");
+        server.Send("2 11 b:" + (int)GameConfig.ReturnType.RETURN_TYPE_SUCCESS + " b:0 i:1 b:0 i:50 s:ok");
         server.Send("3 2 b:1 b:1 i:1001 s:8888 s:created");
         server.Send("3 3 i:1001 b:1 i:12 b:0 s:Zhang San s:h2 l:5000 l:7 l:9 i:0 b:0");
         server.Send("3 3 i:2002 b:0 i:12 b:20 s:Li s:h5 l:300 l:1 l:2 i:2 b:1");
