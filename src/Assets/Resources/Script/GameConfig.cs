@@ -21,6 +21,8 @@ public static class GameConfig
     public static string URL_Gift { get { return WebUrl + "gift"; } }
     public static string URL_LBS { get { return WebUrl + "lbs"; } }
     public static string URL_DayTask { get { return WebUrl + "task"; } }
+    public static string GameServerHost = Environment.GetEnvironmentVariable("MJ_GAME_HOST") ?? "127.0.0.1";
+    public static int GameServerPort = int.Parse(Environment.GetEnvironmentVariable("MJ_GAME_PORT") ?? "7001");
     public enum SendGiftType
     {
         TYPE_MENG = 1,
