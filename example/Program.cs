@@ -1,7 +1,77 @@
-// The start: does the host's part (written by the issue of the start).
+// The start: does the host's part. Starts the server stand-ins in-process, builds the scenes as Unity's scene loading
+// would, connects, runs frames in simulated time and takes commands from standard input, one a line.
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using Servers;
+using UnityEngine;
+
 public static class Program
 {
+    public static GameServer Game;
+    public static WebServer Web;
+
     public static void Main(string[] args)
     {
+        Start(GameConfig.GameServerPort, new Uri(GameConfig.WebUrl).Port);
+        string line;
+        while ((line = Console.ReadLine()) != null)
+            Command(line.Trim());
+        Game.Dispose();
+        Web.Dispose();
+    }
+
+    public static void Start(int gamePort, int webPort)
+    {
+        Engine.Reset();
+        Game = new GameServer(gamePort);
+        Web = new WebServer(webPort);
+        GameConfig.GameServerPort = Game.Port;
+        GameConfig.WebUrl = Web.BaseUrl;
+        Scene.BuildTable();
+        Scene.Table.SetActive(true);
+        MessageManage.Connect();
+        Engine.Run(0.5f);
+    }
+
+    public static void Command(string line)
+    {
+        var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0 || w[0].StartsWith("#"))
+            return;
+        switch (w[0])
+        {
+            case "server":
+                Game.Send(line.Substring(7));
+                var watch = Stopwatch.StartNew();
+                while (MessageManage.Socket.Frames.IsEmpty && watch.ElapsedMilliseconds < 2000) { }
+                Engine.Step();
+                break;
+            case "send":
+                var go = Scene.Find(w[1]);
+                if (go == null)
+                    Console.WriteLine("no object " + w[1]);
+                else
+                    go.SendMessage(w[2], w.Length > 3 ? Arg(w[3]) : null);
+                break;
+            case "wait":
+                Engine.Run(float.Parse(w[1], CultureInfo.InvariantCulture));
+                break;
+            case "show":
+                Console.Write(Engine.Dump());
+                break;
+            default:
+                Console.WriteLine("commands: server C S fields... | send OBJECT METHOD [ARG] | wait SECONDS | show");
+                break;
+        }
+    }
+
+    static object Arg(string s)
+    {
+        if (bool.TryParse(s, out bool b))
+            return b;
+        if (int.TryParse(s, out int i))
+            return i;
+        return s;
     }
 }
