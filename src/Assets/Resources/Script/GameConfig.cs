@@ -5,8 +5,8 @@ using UnityEngine;
 
 public static class GameConfig
 {
-    public static SrcItemConfig SrcItemList;
-    public static List<ShopItem> ShopList;
+    public static SrcItemConfig SrcItemList = SrcItemConfig.Load();
+    public static List<ShopItem> ShopList = ShopConfig.LoadShopList();
     public static string LbsCaiShenCost;
     public static string GameName;
     public static int GameId;

@@ -1,9 +1,5 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 public enum EPayType
 {
-    EPT_GAME,
+    EPT_CHONGZHI = 0,//充值
+    EPT_GAME = 3,//牌桌快充
 }

@@ -1,10 +1,24 @@
-using System;
-using System.Collections;
+// 统计服务（TalkingData）不在本项目中：SetUserEvent 把事件交给下面只打日志的替身 TalkingDataGA。
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// 统计：玩家的操作事件
+/// </summary>
 public class velnetraTalkingData
 {
-    public static velnetraTalkingData Self { get; set; }
-    public void SetUserEvent(UserWant a0, Player a1, Dictionary<string, object> a2, string a3) { }
+    public static velnetraTalkingData Self = new velnetraTalkingData();
+
+    public void SetUserEvent(UserWant want, Player p, Dictionary<string, object> args, string eventName)
+    {
+        TalkingDataGA.OnEvent(eventName + " uid " + p.Uid, args);
+    }
+}
+
+public static class TalkingDataGA
+{
+    public static void OnEvent(string id, Dictionary<string, object> args)
+    {
+        Debug.Log("TalkingData event: " + id);
+    }
 }

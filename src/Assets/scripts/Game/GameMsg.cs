@@ -480,7 +480,7 @@ public class GameMsg : MonoBehaviour
                 temp.jiabei = fanNum;
                 temp.fendinglv = fendianlv;
             }
-            temp.defenlong[huseat] = changeNum;
+            temp.defenlong[huseat] = changeNum; Desk.Players[huseat].m_Coin0 = lastCoint;
         }
         temp.WinnerIndex = pIndex[b8];
 

@@ -1,9 +1,24 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
+using System.IO;
+using LitJson;
 
+/// <summary>
+/// 道具表和商城表，从 Assets/Resources/Config/items.json 读
+/// </summary>
 public class SrcItemConfig
 {
-    public ItemSrc GetSrcItemById(int a0) { throw new System.NotImplementedException(); }
+    public List<ItemSrc> SrcList;
+    public List<ShopItem> ShopList;
+
+    public static SrcItemConfig Load()
+    {
+        string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Assets/Resources/Config/items.json");
+        return JsonMapper.ToObject<SrcItemConfig>(File.ReadAllText(path));
+    }
+
+    public ItemSrc GetSrcItemById(int id)
+    {
+        return SrcList.Find(s => s.Srcid == id);
+    }
 }

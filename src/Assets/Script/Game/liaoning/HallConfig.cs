@@ -1,9 +1,5 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 public static class HallConfig
 {
-    public static string packageName;
+    //安卓的 Java 类名
+    public static string packageName = "com.liaoning.mahjong.MainActivity";
 }
