@@ -5,8 +5,8 @@ using UnityEngine;
 
 public static class GameConfig
 {
-    public static SrcItemConfig SrcItemList;
-    public static List<ShopItem> ShopList;
+    public static SrcItemConfig SrcItemList = SrcItemConfig.Load();
+    public static List<ShopItem> ShopList = ShopConfig.LoadShopList();
     public static string LbsCaiShenCost = "10000_0";   //拜财神花费: 数量_货币序号
     public static string GameName = "LiaoningMJ";
     public static int GameId = 1001;
