@@ -155,6 +155,7 @@ public class OperWWW : MonoBehaviour
         WWWForm form = FriendForm(oper, fuid);
         form.AddField("nick", nick);
         form.AddField("buy", 1);
+        form.AddField("toolid", item.Srcid);
         form.AddField("cointype", item.CoinType);
         form.AddField("coinval", item.CoinVal.ToString());
         SendGift(oper, form);
