@@ -29,7 +29,10 @@ public static class Program
         GameConfig.GameServerPort = Game.Port;
         GameConfig.WebUrl = Web.BaseUrl;
         Scene.BuildTable();
+        Scene.BuildLbs();
+        Scene.Frames.SetActive(true);
         Scene.Table.SetActive(true);
+        Scene.Lbs.SetActive(true);
         MessageManage.Connect();
         Engine.Run(0.5f);
     }
