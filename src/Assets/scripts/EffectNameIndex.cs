@@ -1,18 +1,14 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+//特效(EffectHelper 按 0..10 建缓存)
 public enum EffectNameIndex
 {
-    None,
-    Chi,
-    Peng,
-    Gang,
-    Hua,
-    Ting,
-    Jiabei,
-    Hu,
-    CurrPai,
-    Huang,
+    None = 0,
+    Chi = 1,
+    Peng = 2,
+    Gang = 3,
+    Hua = 4,
+    Ting = 5,
+    Jiabei = 6,
+    Hu = 7,
+    CurrPai = 8,
+    Huang = 9,
 }

@@ -1,9 +1,6 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+//牌的颜色
 public enum MjColor
 {
+    normal,
     select,
 }

@@ -1,9 +1,5 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+//同 MJGameState (同一个状态值的另一个名字)
 public enum GameState
 {
-    GAMESTATE_SUANFEN,
+    GAMESTATE_SUANFEN = (int)MJGameState.GAMESTATE_SUANFEN,
 }

@@ -1,12 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+//牌桌状态(DeskData.CurrGameState), 和 GameState 是同一个值
 public enum MJGameState
 {
-    GAMESTATE_BEGIN,
-    GAMESTATE_START,
-    GAMESTATE_PLAYING,
-    GAMESTATE_SUANFEN,
+    GAMESTATE_BEGIN = 0,
+    GAMESTATE_START = 1,
+    GAMESTATE_PLAYING = 2,
+    GAMESTATE_SUANFEN = 3,
 }

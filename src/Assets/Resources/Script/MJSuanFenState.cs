@@ -1,9 +1,5 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+//算分结束时的状态(MessageLogic.G_SuanFenOverState)
 public enum MJSuanFenState
 {
-    SUANFEN_DESKISNOTME,
+    SUANFEN_DESKISNOTME = 1,    //桌子不是自己的
 }

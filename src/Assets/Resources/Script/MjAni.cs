@@ -1,10 +1,6 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+//Majiang.PlayAni 的动画
 public enum MjAni
 {
-    mjNextAni,
-    mjTurnOverAni,
+    mjNextAni,      //牌尾的下一张
+    mjTurnOverAni,  //翻牌
 }
