@@ -506,7 +506,7 @@ public class GameRun : MonoBehaviour
 	{
 	
 		PaiArr.SetLaizi(laiziArr, gangArr);
-		
+		mjHelper.SetLaizi(laiziArr, gangArr);
 		currDeskData.LaiziArr = laiziArr;
 		currDeskData.GangArr = gangArr;
 		currDeskData.LaiziPi = pizi;
@@ -1288,6 +1288,7 @@ public class GameRun : MonoBehaviour
     IEnumerator playOperAni(byte playIndex, PaiOper oper, byte pai)
     {	
 		playerHandsPai.HideOperPai(playIndex, oper, pai);
+		if (playIndex == 0 && oper == PaiOper.OPER_PENG && playerHandsPai.GetPlayerPai(0).Contains(pai)) currDeskData.BugangPaiNoFen.Add(pai);	//碰的时候手里还有第四张, 补杠不算分
 		playerCpgPai.ShowOper(playIndex, oper, pai);
 		playerHandsPai.SortHandsPai(playIndex, false);
 
