@@ -67,6 +67,7 @@ public static class Program
                 Console.WriteLine("commands: server C S fields... | send OBJECT METHOD [ARG] | wait SECONDS | show");
                 break;
         }
+        System.Threading.Thread.Sleep(30); // lets the stand-ins print what the client just sent
     }
 
     static object Arg(string s)
