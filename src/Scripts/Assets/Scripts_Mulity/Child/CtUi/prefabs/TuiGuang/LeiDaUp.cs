@@ -1,10 +1,24 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// 雷达升级: 按序号显示一页
+/// </summary>
 public class LeiDaUp : MonoBehaviour
 {
-    public void Show(int a0) { }
-    public void close() { }
+    [SerializeField]
+    GameObject[] pages;
+
+    public void Show(int idx)
+    {
+        gameObject.SetActive(true);
+        for (int i = 0; i < pages.Length; i++)
+        {
+            pages[i].SetActive(i == idx);
+        }
+    }
+
+    public void close()
+    {
+        gameObject.SetActive(false);
+    }
 }

@@ -1,9 +1,22 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// 棋牌室详情, show(null) 隐藏
+/// </summary>
 public class QPSTip : MonoBehaviour
 {
-    public void show(MyLBSFrind a0) { }
+    [SerializeField]
+    UILabel lbnick;
+    [SerializeField]
+    UILabel lbdis;
+
+    public void show(MyLBSFrind val)
+    {
+        gameObject.SetActive(val != null);
+        if (val != null)
+        {
+            lbnick.text = val.nick;
+            lbdis.text = (long)val.distance + ConstString.Constring.strMi;
+        }
+    }
 }
