@@ -93,4 +93,141 @@ public class LbsJobsTests : IDisposable
         Assert.Equal(1, Served("GET /file/voice/10001_"));
         Assert.Equal("语音已播放", Text(Tips + "ChatTip/" + voice + "/lbsms1"));
     }
+
+    [Fact]
+    public void S3_AddAFriendFoundByIdThenDeleteIt()
+    {
+        Login();
+        Send("CtrlTips", "ShowAddUid");
+        Input(Tips + "AddUid/input", "99999");
+        Send("AddUid", "sm_click_find");
+        Assert.Equal(("no such player", false), (Text(Tips + "AddUid/lbnick"), Shown(Tips + "AddUid/btnadd")));
+        Input(Tips + "AddUid/input", "10003");
+        Send("AddUid", "sm_click_find");
+        Assert.Equal(("Wang", true), (Text(Tips + "AddUid/lbnick"), Shown(Tips + "AddUid/btnadd")));
+
+        Send("AddUid", "sm_click_add");
+        Assert.Equal(("添加好友", "Wang"), (Text(Tips + "Confirm/tip"), Text(Tips + "Confirm/lbnick")));
+        Send("Confirm", "sm_click_yes");
+        Assert.Equal(1, Served("oper=2&uid=10001&pwd=md5&fuid=10003"));
+        Assert.Equal("friend added", Text("UIFrmTips/lbMsg"));
+        Assert.Equal("Wang", Text(Friends + "friend1/lbnick"));
+
+        Send("friend1", "sm_click");
+        Send("CtrlTips", "ShowConfirm", 0);
+        Assert.Equal(("删除好友", "Wang"), (Text(Tips + "Confirm/tip"), Text(Tips + "Confirm/lbnick")));
+        Send("Confirm", "sm_click_yes");
+        Assert.Equal(1, Served("oper=3&uid=10001&pwd=md5&fuid=10003"));
+        Assert.Equal("friend deleted", Text("UIFrmTips/lbMsg"));
+        Assert.False(Shown(Friends + "friend1"));
+    }
+
+    [Fact]
+    public void S4_NearbyPlayersAndQpsPlacesWithDistanceMapPointAndVipName()
+    {
+        Login();
+        Send("MyFriendPanel", "Show", 1);
+        const string near = "UiFrmNewLBS/MyFriendPanel/nearList/", qps = "UiFrmNewLBS/MyFriendPanel/qpsList/";
+        Assert.Equal(1, Served("oper=4&uid=10001&pwd=md5&x=123.43&y=41.80"));
+        Assert.Equal(("Li", "998米", "Wang", "4万米"), (Text(near + "near0/lbnick"), Text(near + "near0/lbdis"), Text(near + "near1/lbnick"), Text(near + "near1/lbdis")));
+        Assert.Equal(("Li", "Wang"), (Text("UiFrmNewLBS/MapItems/points0"), Text("UiFrmNewLBS/MapItems/points1")));
+        Assert.True(At("UiFrmNewLBS/MapItems/points0").localPosition.x > 0);
+
+        Send("MyFriendPanel", "Show", 2);
+        Assert.Equal(("Happy room", "VIP", "Qipai 2", ""), (Text(qps + "qps0/lbnick"), Text(qps + "qps0/lbsex"), Text(qps + "qps1/lbnick"), Text(qps + "qps1/lbsex")));
+        Send("qps1", "sm_click");
+        Assert.Equal(("Qipai 2", true, false), (Text(Tips + "QPSTip/lbnick"), Shown("UiFrmNewLBS/MapItems/selpos"), Shown(Tips + "HDTip")));
+        Send("qps0", "sm_click");
+        Assert.Equal(("Happy room", "Qipai 1"), (Text(Tips + "HDTip/lbname"), Text(Tips + "HDTip/lbnick")));
+    }
+
+    [Fact]
+    public void S5_MailMessagesAndSentGiftsPagedByDragging()
+    {
+        lock (Program.Web.Store)
+            for (int i = 1; i <= 4; i++)
+                Program.Web.Store.messages.Add(new WebMessage { from = "10003", to = "10001", text = "m" + i, type = i == 4 ? 2 : 1, time = 1767225600 + i });
+        Login();
+        Send("MyFriendPanel", "Show", 0);
+        Send("CtrlTips", "ShowEmail", 0);
+        const string mail = "CtrlTips/Email/msgPage/";
+        Assert.False(Shown("UiFrmNewLBS/objNewMsg"));
+        Assert.Equal(("Wang", "[语音]", "m3", "m1"), (Text(mail + "msg0/lbnick"), Text(mail + "msg0/lbmsg"), Text(mail + "msg1/lbmsg"), Text(mail + "msg3/lbmsg")));
+        Send("msg0", "OnDrag");
+        Assert.Equal(("ni hao", false), (Text(mail + "msg0/lbmsg"), Shown(mail + "msg1")));
+        Send("msg0", "OnClick");
+        Assert.Equal(("Li", "ni hao"), (Text(Tips + "MsgTip/lbnick"), Text(Tips + "MsgTip/lbmsg")));
+        Input(Tips + "MsgTip/input", "thanks");
+        Send("MsgTip", "sm_click_send");
+        Assert.Equal(1, Served("oper=10&uid=10001&pwd=md5&fuid=10002&msg=thanks"));
+        Assert.Equal("message sent", Text("UIFrmTips/lbMsg"));
+
+        Send("CtrlTips", "ShowEmail", 1);
+        Assert.Equal(("鲜花", "送给Li", false), (Text("CtrlTips/Email/giftPage/sendgift0/lbname"), Text("CtrlTips/Email/giftPage/sendgift0/lbmsg"), Shown("CtrlTips/Email/giftPage/sendgift1")));
+    }
+
+    [Fact]
+    public void S6_GiftFromTheBagElseBuyAndSendElseTheShopOrTheChargeFrame()
+    {
+        Login(coin1: 0);
+        Program.Command("server 1 3 b:1 i:4 i:2");
+        Send("MyFriendPanel", "Show", 0);
+        Send("friend0", "sm_click");
+        Send("CtrlTips", "ShowGift");
+        Assert.Equal(("Li", "鲜花"), (Text(Tips + "Gift/lbnick"), Text(Tips + "Gift/lbitems5")));
+        Send("Gift", "sm_click_gift", 5);                // flowers, in the bag
+        Assert.Equal(1, Served("POST /gift oper=5&uid=10001&pwd=md5&fuid=10002&nick=Li&toolid=4"));
+        Assert.Equal("gift sent", Text("UIFrmTips/lbMsg"));
+        Send("Gift", "sm_click_gift", 0);                // not in the bag, bought with coins and sent
+        Assert.Equal(1, Served("nick=Li&buy=1&toolid=1&cointype=0&coinval=100"));
+        Send("Gift", "sm_click_gift", 4);                // sold in the shop
+        Assert.True(Shown("UIFrmShopBuyItem"));
+        Send("Gift", "sm_click_gift", 6);                // too few coins: the charge frame
+        Assert.True(Shown("UIFrmPayOne"));
+        Assert.Equal(2, Served("POST /gift"));
+    }
+
+    [Fact]
+    public void S7_GodOfWealthCostCoinsShortWorshipAndTooManyTimes()
+    {
+        Login(coin0: 5000);
+        Send("UiFrmNewLBS", "sm_click_caishen");
+        Assert.Equal("10000金币", Text(Tips + "Caishen/lbcost"));
+        Send("Caishen", "btnBai", null, 1.5f);
+        Assert.Equal(("金币不足", 0), (Text(Tips + "Caishen/lbnomoeny"), Served("/lbs")));
+
+        Login();
+        Send("Caishen", "btnBai", null, 1.5f);
+        Assert.Equal(1, Served("POST /lbs oper=3&uid=10001&pwd=md5&cost=10000"));
+        Assert.Equal(("很遗憾，没有中奖", "no win this time"), (Text(Tips + "Caishen/lbZhong"), Text(Tips + "Caishen/lbbingo")));
+        Program.Web.Store.caishen.odds = 1;
+        Send("Caishen", "btnBai", null, 1.5f);
+        Assert.Equal(("恭喜您中奖了！", "50000金币"), (Text(Tips + "Caishen/lbZhong"), Text(Tips + "Caishen/lbbingo")));
+        Send("Caishen", "btnBai", null, 1.5f);
+        Send("Caishen", "btnBai", null, 1.5f);
+        Assert.Equal(4, Served("POST /lbs oper=3"));
+        Assert.Equal("今日拜财神次数已用完\n请明天再来", Text(Tips + "Caishen/lbnomoeny"));
+    }
+
+    [Fact]
+    public void S8_PromotionRadarUpgradeActivitiesQpsVipAndGameInfoOffAndroid()
+    {
+        Login();
+        Send("CtrlTips", "ShowFbHd", 0);
+        Assert.True(Shown(Tips + "LbsbtnActivity/pages0"));
+        Input(Tips + "LbsbtnActivity/inputMsg", "open table");
+        Input(Tips + "LbsbtnActivity/inputTime", "3");
+        Send("LbsbtnActivity", "sm_click_fabu");
+        Assert.Equal(1, Served("POST /lbs oper=1&uid=10001&pwd=md5&msg=Zhangυσξopen table&failuretime=3"));
+        Assert.Equal("promotion published", Text("UIFrmTips/lbMsg"));
+
+        Send("CtrlTips", "ShowLeidaUpTo1");
+        Assert.Equal((false, true, false), (Shown(Tips + "LeiDaUp/pages0"), Shown(Tips + "LeiDaUp/pages1"), Shown(Tips + "LbsbtnActivity")));
+        Send("CtrlTips", "ShowQPSfb", 1);
+        Assert.Equal((true, false), (Shown(Tips + "FBQPSVIP/pages1"), Shown(Tips + "LeiDaUp")));
+
+        int served = Program.Web.Served.Length;
+        CtrlTips.Self.ShowGameInfo(new gameitem { item = new gameid { id = "2" } });
+        Assert.Equal(served, Program.Web.Served.Length);
+    }
 }
