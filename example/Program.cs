@@ -3,6 +3,7 @@
 using System;
 using System.Diagnostics;
 using System.Globalization;
+using System.Reflection;
 using Servers;
 using UnityEngine;
 
@@ -55,7 +56,7 @@ public static class Program
                 if (go == null)
                     Console.WriteLine("no object " + w[1]);
                 else
-                    go.SendMessage(w[2], w.Length > 3 ? Arg(w[3]) : null);
+                    go.SendMessage(w[2], w.Length > 3 ? Arg(go, w[2], line.Substring(line.IndexOf(w[2]) + w[2].Length + 1)) : null);
                 break;
             case "wait":
                 Engine.Run(float.Parse(w[1], CultureInfo.InvariantCulture));
@@ -70,12 +71,13 @@ public static class Program
         System.Threading.Thread.Sleep(30); // lets the stand-ins print what the client just sent
     }
 
-    static object Arg(string s)
+    // The argument in the type of the receiving method's parameter, as Unity's inspector would have it.
+    static object Arg(GameObject go, string method, string s)
     {
-        if (bool.TryParse(s, out bool b))
-            return b;
-        if (int.TryParse(s, out int i))
-            return i;
+        foreach (var c in go.GetComponentsInChildren<MonoBehaviour>(true))
+            foreach (var m in c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                if (c.gameObject == go && m.Name == method && m.GetParameters().Length == 1)
+                    return Convert.ChangeType(s, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture);
         return s;
     }
 }

@@ -101,7 +101,7 @@ public class LbsJobsTests : IDisposable
         Send("CtrlTips", "ShowAddUid");
         Input(Tips + "AddUid/input", "99999");
         Send("AddUid", "sm_click_find");
-        Assert.Equal(("no such player", false), (Text(Tips + "AddUid/lbnick"), Shown(Tips + "AddUid/btnadd")));
+        Assert.Equal(("没有这个玩家", false), (Text(Tips + "AddUid/lbnick"), Shown(Tips + "AddUid/btnadd")));
         Input(Tips + "AddUid/input", "10003");
         Send("AddUid", "sm_click_find");
         Assert.Equal(("Wang", true), (Text(Tips + "AddUid/lbnick"), Shown(Tips + "AddUid/btnadd")));
@@ -110,7 +110,7 @@ public class LbsJobsTests : IDisposable
         Assert.Equal(("添加好友", "Wang"), (Text(Tips + "Confirm/tip"), Text(Tips + "Confirm/lbnick")));
         Send("Confirm", "sm_click_yes");
         Assert.Equal(1, Served("oper=2&uid=10001&pwd=md5&fuid=10003"));
-        Assert.Equal("friend added", Text("UIFrmTips/lbMsg"));
+        Assert.Equal("添加好友成功", Text("UIFrmTips/lbMsg"));
         Assert.Equal("Wang", Text(Friends + "friend1/lbnick"));
 
         Send("friend1", "sm_click");
@@ -118,7 +118,7 @@ public class LbsJobsTests : IDisposable
         Assert.Equal(("删除好友", "Wang"), (Text(Tips + "Confirm/tip"), Text(Tips + "Confirm/lbnick")));
         Send("Confirm", "sm_click_yes");
         Assert.Equal(1, Served("oper=3&uid=10001&pwd=md5&fuid=10003"));
-        Assert.Equal("friend deleted", Text("UIFrmTips/lbMsg"));
+        Assert.Equal("删除好友成功", Text("UIFrmTips/lbMsg"));
         Assert.False(Shown(Friends + "friend1"));
     }
 
@@ -160,7 +160,7 @@ public class LbsJobsTests : IDisposable
         Input(Tips + "MsgTip/input", "thanks");
         Send("MsgTip", "sm_click_send");
         Assert.Equal(1, Served("oper=10&uid=10001&pwd=md5&fuid=10002&msg=thanks"));
-        Assert.Equal("message sent", Text("UIFrmTips/lbMsg"));
+        Assert.Equal("消息已发送", Text("UIFrmTips/lbMsg"));
 
         Send("CtrlTips", "ShowEmail", 1);
         Assert.Equal(("鲜花", "送给Li", false), (Text("CtrlTips/Email/giftPage/sendgift0/lbname"), Text("CtrlTips/Email/giftPage/sendgift0/lbmsg"), Shown("CtrlTips/Email/giftPage/sendgift1")));
@@ -177,7 +177,7 @@ public class LbsJobsTests : IDisposable
         Assert.Equal(("Li", "鲜花"), (Text(Tips + "Gift/lbnick"), Text(Tips + "Gift/lbitems5")));
         Send("Gift", "sm_click_gift", 5);                // flowers, in the bag
         Assert.Equal(1, Served("POST /gift oper=5&uid=10001&pwd=md5&fuid=10002&nick=Li&toolid=4"));
-        Assert.Equal("gift sent", Text("UIFrmTips/lbMsg"));
+        Assert.Equal("礼物已送出", Text("UIFrmTips/lbMsg"));
         Send("Gift", "sm_click_gift", 0);                // not in the bag, bought with coins and sent
         Assert.Equal(1, Served("nick=Li&buy=1&toolid=1&cointype=0&coinval=100"));
         Send("Gift", "sm_click_gift", 4);                // sold in the shop
@@ -199,7 +199,7 @@ public class LbsJobsTests : IDisposable
         Login();
         Send("Caishen", "btnBai", null, 1.5f);
         Assert.Equal(1, Served("POST /lbs oper=3&uid=10001&pwd=md5&cost=10000"));
-        Assert.Equal(("很遗憾，没有中奖", "no win this time"), (Text(Tips + "Caishen/lbZhong"), Text(Tips + "Caishen/lbbingo")));
+        Assert.Equal(("很遗憾，没有中奖", "没有中奖"), (Text(Tips + "Caishen/lbZhong"), Text(Tips + "Caishen/lbbingo")));
         Program.Web.Store.caishen.odds = 1;
         Send("Caishen", "btnBai", null, 1.5f);
         Assert.Equal(("恭喜您中奖了！", "50000金币"), (Text(Tips + "Caishen/lbZhong"), Text(Tips + "Caishen/lbbingo")));
@@ -219,7 +219,7 @@ public class LbsJobsTests : IDisposable
         Input(Tips + "LbsbtnActivity/inputTime", "3");
         Send("LbsbtnActivity", "sm_click_fabu");
         Assert.Equal(1, Served("POST /lbs oper=1&uid=10001&pwd=md5&msg=Zhangυσξopen table&failuretime=3"));
-        Assert.Equal("promotion published", Text("UIFrmTips/lbMsg"));
+        Assert.Equal("推广已发布", Text("UIFrmTips/lbMsg"));
 
         Send("CtrlTips", "ShowLeidaUpTo1");
         Assert.Equal((false, true, false), (Shown(Tips + "LeiDaUp/pages0"), Shown(Tips + "LeiDaUp/pages1"), Shown(Tips + "LbsbtnActivity")));

@@ -122,21 +122,21 @@ namespace Servers
             switch (oper)
             {
                 case 2:     // add a friend
-                    if (f == null || fuid == uid) return Ret("1", "no such player");
-                    if (Store.IsFriend(uid, fuid)) return Ret("1", "already friends");
+                    if (f == null || fuid == uid) return Ret("1", "没有这个玩家");
+                    if (Store.IsFriend(uid, fuid)) return Ret("1", "已经是好友了");
                     Store.friends.Add(new[] { uid, fuid });
-                    return Ret("0", "friend added");
+                    return Ret("0", "添加好友成功");
                 case 3:     // delete a friend
-                    if (Store.friends.RemoveAll(p => p.Contains(uid) && p.Contains(fuid)) == 0) return Ret("1", "not a friend");
-                    return Ret("0", "friend deleted");
+                    if (Store.friends.RemoveAll(p => p.Contains(uid) && p.Contains(fuid)) == 0) return Ret("1", "不是好友");
+                    return Ret("0", "删除好友成功");
                 case 5:     // chat: msg is the client's "υσξ"-joined record, [4] text or voice url, [8] 1 text / 2 voice
-                    if (f == null) return Json(new { result = "1", msg = "no such player", arr0 = "5", arr1 = uid });
+                    if (f == null) return Json(new { result = "1", msg = "没有这个玩家", arr0 = "5", arr1 = uid });
                     string[] v = msg.Split("υσξ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                     long now = Now;
                     Store.messages.Add(new WebMessage { from = uid, to = fuid, text = v.Length >= 9 ? v[4] : msg, type = v.Length >= 9 ? int.Parse(v[8]) : 1, time = now });
                     return Json(new { result = "0", msg = "", arr0 = "5", arr1 = uid, arr8 = new { stime = now.ToString() } });
                 case 6:     // look up a player
-                    if (f == null) return Ret("0", "no such player");
+                    if (f == null) return Ret("0", "没有这个玩家");
                     return List(new[] { new { f.uid, f.head, f.headindx, f.nick } });
                 case 10:    // msg "0": the chat with fuid was opened, its messages are read; else a mail message
                     if (msg == "0")
@@ -144,9 +144,9 @@ namespace Servers
                         Store.messages.FindAll(m => m.from == fuid && m.to == uid).ForEach(m => m.read = true);
                         return Ret("0", "");
                     }
-                    if (f == null) return Ret("1", "no such player");
+                    if (f == null) return Ret("1", "没有这个玩家");
                     Store.messages.Add(new WebMessage { from = uid, to = fuid, text = msg, type = 1, time = Now });
-                    return Ret("0", "message sent");
+                    return Ret("0", "消息已发送");
                 case 20:    // friend list, msg = the last unread message from each
                     return List(Store.friends.Where(p => p.Contains(uid)).Select(p => Store.Player(p[0] == uid ? p[1] : p[0])).Where(p => p != null)
                         .Select(p => Row(p, Store.messages.LastOrDefault(m => m.from == p.uid && m.to == uid && !m.read))).ToList());
@@ -160,42 +160,42 @@ namespace Servers
                     return List(Store.gifts.Where(g => g.to == fuid).OrderByDescending(g => g.time)
                         .Select(g => new { uid = g.from, nick = Store.Player(g.from)?.nick, g.toolid, g.count, time = g.time.ToString() }).ToList());
             }
-            return Ret("1", "unknown oper");
+            return Ret("1", "未知操作");
         }
 
         string Gift(string uid, NameValueCollection q)
         {
-            if (Store.Player(q["fuid"]) == null) return Ret("1", "no such player");
+            if (Store.Player(q["fuid"]) == null) return Ret("1", "没有这个玩家");
             if (q["buy"] == "1")
             {
                 WebPlayer me = Store.Player(uid);
                 long price = long.Parse(q["coinval"]);
-                if (me == null || me.coin < price) return Ret("1", "not enough coins");
+                if (me == null || me.coin < price) return Ret("1", "金币不足");
                 me.coin -= price;
             }
             Store.gifts.Add(new WebGift { from = uid, to = q["fuid"], toolid = q["toolid"], count = 1, time = Now });
-            return Ret("0", "gift sent");
+            return Ret("0", "礼物已送出");
         }
 
         string Lbs(int oper, string uid, NameValueCollection q)
         {
             WebPlayer me = Store.Player(uid);
-            if (me == null) return Ret("1", "no such player");
+            if (me == null) return Ret("1", "没有这个玩家");
             double x = double.TryParse(q["x"], out double qx) ? qx : me.x, y = double.TryParse(q["y"], out double qy) ? qy : me.y;
             switch (oper)
             {
                 case 1:     // promotion
-                    if (string.IsNullOrEmpty(q["msg"])) return Ret("1", "empty promotion");
+                    if (string.IsNullOrEmpty(q["msg"])) return Ret("1", "推广内容为空");
                     Store.promotions.Add(new WebPromotion { uid = uid, msg = q["msg"], failuretime = q["failuretime"] });
-                    return Ret("0", "promotion published");
+                    return Ret("0", "推广已发布");
                 case 3:     // god of wealth: result 0 = won (msg = "amount_coinIndex"), 1 = no win, 2 = too many times, 3 = coins short
                     Store.caishenTimes.TryGetValue(uid, out int times);
-                    if (times >= Store.caishen.maxTimes) return Ret("2", "too many times today");
+                    if (times >= Store.caishen.maxTimes) return Ret("2", "今日次数已用完");
                     long cost = long.Parse(q["cost"]);
-                    if (me.coin < cost) return Ret("3", "not enough coins");
+                    if (me.coin < cost) return Ret("3", "金币不足");
                     me.coin -= cost;
                     Store.caishenTimes[uid] = times + 1;
-                    if (rnd.NextDouble() >= Store.caishen.odds) return Ret("1", "no win this time");
+                    if (rnd.NextDouble() >= Store.caishen.odds) return Ret("1", "没有中奖");
                     me.coin += long.Parse(Store.caishen.prize.Split('_')[0]);
                     return Ret("0", Store.caishen.prize);
                 case 4:     // players nearby
@@ -208,7 +208,7 @@ namespace Servers
                     return List(Store.qps.Select(p => new { p.uid, p.nick, ActName = p.actName, QPSVIP = p.vip, distance = Distance(x, y, p.x, p.y), lng = p.x, lat = p.y })
                         .OrderBy(p => p.distance).ToList());
             }
-            return Ret("1", "unknown oper");
+            return Ret("1", "未知操作");
         }
 
         // Metres between two longitude/latitude points.
