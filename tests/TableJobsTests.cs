@@ -295,7 +295,7 @@ public class TableJobsTests : IDisposable
         Cmd("server 2 75 i:3 i:2 i:1 i:10001 i:10001 i:0 i:0 s:", "wait 7");
         Assert.Equal("2倍", Text("uiUserinfo/lbBei0"));
         Cmd("server 2 75 i:4 i:1 i:1 i:10002 i:10001 i:0 i:0 s:");
-        Assert.Equal("Li送你鲜花，禁言中", Text("UIFrmGameChat/lbNoChat"));
+        Assert.Equal("Li送你鲜花，禁言中", Text("objNoChat/lbNoChat"));
         Assert.True(Active("uiEffObj/userArr1/objArr4"));
         Cmd("wait 1");
         Assert.True(Active("uiEffObj/userArr1/objArr5"));
