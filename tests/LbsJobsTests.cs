@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Servers;
 using UnityEngine;
 using Xunit;
@@ -13,9 +12,6 @@ public class LbsJobsTests : IDisposable
     public LbsJobsTests()
     {
         Engine.Reset();
-        // The first-commit singletons keep their first instance (set only when null): forget the last test's scene.
-        foreach (var t in new[] { typeof(CtrlTips), typeof(ChatTip) })
-            t.GetField("self", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         GameConfig.GameDataPath = Path.Combine(Path.GetTempPath(), "lbstests-" + Guid.NewGuid().ToString("N")) + "/";
         Program.Start(0, 0);
     }

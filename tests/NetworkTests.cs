@@ -97,7 +97,6 @@ public class NetworkTests : IDisposable
     [Fact]
     public void Horn_message_scrolls_in_uiGameLaba()
     {
-        typeof(uiGameLaba).GetField("self", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         GameObject lbl = new GameObject("txtmsg");
         UILabel label = lbl.AddComponent<UILabel>();
         lbl.AddComponent<TweenPosition>();

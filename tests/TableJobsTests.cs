@@ -20,10 +20,9 @@ public class TableJobsTests : IDisposable
     // upTo 1: 开局发牌 (我是庄家, 财富倍率 2, 加倍 1 次); 2: 再翻赖子 6
     static void Setup(int upTo = 2, string hand = Hand, int cards = 2)
     {
-        foreach (var t in typeof(GameRun).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
-            foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (!f.IsLiteral && !f.IsInitOnly && (f.FieldType == t && t.IsSubclassOf(typeof(MonoBehaviour)) || f.FieldType.IsSubclassOf(typeof(Delegate))))
-                    f.SetValue(null, null);// 别的测试留下的单例和静态事件
+        foreach (var f in typeof(MessageLogic).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+            if (f.FieldType.IsSubclassOf(typeof(Delegate)))
+                f.SetValue(null, null);// 别的测试留下的静态事件
         Desk.Players = new[] { new Player(), new Player { PlayerIndex = 1 } };
         MessageLogic.IsInGameing = false;
         Program.Start(0, 0);

@@ -37,6 +37,12 @@ namespace UnityEngine
 
         public static void Reset()
         {
+            foreach (var root in roots)
+                foreach (var t in root.GetComponentsInChildren<Transform>(true))
+                {
+                    t.gameObject.destroyed = true;
+                    foreach (var c in t.gameObject.components) c.destroyed = true;
+                }
             roots.Clear();
             coroutines.Clear();
             now = 0;

@@ -12,7 +12,14 @@ namespace UnityEngine
     public class Object
     {
         [NonSerialized] string objectName;
+        [NonSerialized] internal bool destroyed;
         public virtual string name { get => objectName; set => objectName = value; }
+
+        // As Unity, an object of an unloaded scene (Engine.Reset) compares equal to null.
+        public static bool operator ==(Object a, Object b) => ReferenceEquals(a, b) || (a is null || a.destroyed) && (b is null || b.destroyed);
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public override bool Equals(object other) => base.Equals(other);
+        public override int GetHashCode() => base.GetHashCode();
 
         // Clones the GameObject hierarchy of the original (a GameObject or a Component), copying every field
         // of every component except the engine's [NonSerialized] bookkeeping; references into the cloned
