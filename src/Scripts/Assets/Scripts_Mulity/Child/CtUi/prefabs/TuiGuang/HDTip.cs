@@ -3,23 +3,17 @@ using UnityEngine;
 /// <summary>
 /// VIP 棋牌室的活动详情, show(null) 隐藏
 /// </summary>
-public class HDTip : MonoBehaviour
+public class HDTip : QPSTip
 {
     [SerializeField]
     UILabel lbname;
-    [SerializeField]
-    UILabel lbnick;
-    [SerializeField]
-    UILabel lbdis;
 
-    public void show(MyLBSFrind val)
+    public override void show(MyLBSFrind val)
     {
-        gameObject.SetActive(val != null);
+        base.show(val);
         if (val != null)
         {
             lbname.text = val.ActName;
-            lbnick.text = val.nick;
-            lbdis.text = (long)val.distance + ConstString.Constring.strMi;
         }
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 雷达升级: 按序号显示一页
+/// 雷达升级: 按序号显示一页 (发布活动、棋牌室 VIP 也是这样的分页框)
 /// </summary>
 public class LeiDaUp : MonoBehaviour
 {
@@ -15,6 +15,11 @@ public class LeiDaUp : MonoBehaviour
         {
             pages[i].SetActive(i == idx);
         }
+    }
+
+    public void show(int idx)
+    {
+        Show(idx);
     }
 
     public void close()

@@ -10,7 +10,7 @@ public class QPSTip : MonoBehaviour
     [SerializeField]
     UILabel lbdis;
 
-    public void show(MyLBSFrind val)
+    public virtual void show(MyLBSFrind val)
     {
         gameObject.SetActive(val != null);
         if (val != null)
