@@ -140,16 +140,16 @@ public class TableJobsTests : IDisposable
     public void T6_clicking_a_tile_discards_it_only_in_turn_and_hover_marks_equal_tiles()
     {
         Setup();
-        Cmd("server 4 20 b:0 i:0 b:0 i:83", "send HandsPai0/mj5 OnClick");
+        Cmd("send HandsPai0/mj2 OnClick", "server 4 20 b:0 i:0 b:0 i:83", "send HandsPai0/mj5 OnClick");
         Assert.True(Sent("4-21 b:0 b:2 b:5 b:0"));
         Assert.Equal("5", Tiles("DachuPai0"));
         Assert.Equal("1 1 2 21 22 23 24 25 26 27 27 28 29", Tiles("HandsPai0"));
         Cmd("send HandsPai0/mj2 OnClick");
         Assert.Single(Program.Game.Received, l => l.StartsWith("4-21"));
         Cmd("server 4 21 b:1 b:2 b:2 b:0", "wait 1", "send HandsPai0/mj2 OnHover true");
-        Assert.Equal(MjColor.select, Scene.Find("DachuPai1/mj2").GetComponent<Majiang>().color);
+        Assert.Contains("DachuPai1/mj2: marked\n", Engine.Dump());
         Cmd("send HandsPai0/mj2 OnHover false");
-        Assert.Equal(MjColor.normal, Scene.Find("DachuPai1/mj2").GetComponent<Majiang>().color);
+        Assert.DoesNotContain("DachuPai1/mj2: marked", Engine.Dump());
     }
 
     [Fact]
@@ -311,8 +311,11 @@ public class TableJobsTests : IDisposable
         var menu = Scene.Find("uiBtnFunction/transOther").transform;
         Cmd("send uiBtnFunction sm_btnFun_click", "wait 1");
         Assert.Equal(new Vector3(-36f, -22.5f, 0), menu.localPosition);
-        Cmd("send uiBtnFunction sm_3d_click", "send uiBtnFunction sm_3d_click");
-        Assert.Same(Scene.Find("ctrCamera/pos3D").transform, Scene.Find("ctrCamera").GetComponent<TweenTransform>().to);
+        var camera = Scene.Find("ctrCamera").transform;
+        Cmd("send uiBtnFunction sm_3d_click", "wait 1");
+        Assert.Equal(Scene.Find("pos3D").transform.position, camera.position);
+        Cmd("send uiBtnFunction sm_3d_click", "wait 1");
+        Assert.Equal(Scene.Find("pos2D").transform.position, camera.position);
         File.Delete(Path.Combine(Application.persistentDataPath, "LiaoningMJ.png"));
         Cmd("send uiBtnFunction sm_pic_click", "wait 1");
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "LiaoningMJ.png")));

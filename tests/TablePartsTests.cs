@@ -32,6 +32,7 @@ public class TablePartsTests
         root.SetActive(true);
         foreach (var init in new System.Action[] { hands.Init, dachu.Init, cpg.Init, buhua.Init }) init();
         hands.eventsHandsPai += (pai, way) => events.Add((pai, way));
+        hands.OpenEvents(true);                 // my turn (4-20) opens the hand's events
     }
 
     static T Arr<T>(GameObject root, GameObject prefab) where T : PaiArr

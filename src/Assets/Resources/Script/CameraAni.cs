@@ -19,9 +19,10 @@ public class CameraAni : MonoBehaviour
         TweenTransform.Begin(gameObject, 1f, currPos);
     }
 
+    //val: 现在是否 3D (uiBtnFunction 先传再翻), 切到另一个视角
     public void Open_Acc_Camera(bool val)
     {
-        currPos = val ? pos3D : pos2D;
+        currPos = val ? pos2D : pos3D;
         TweenTransform.Begin(gameObject, 0.5f, currPos);
     }
 

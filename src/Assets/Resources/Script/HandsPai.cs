@@ -30,7 +30,7 @@ public class HandsPai : PaiArr
             Refresh(p);
         }
         fapai.Clear();
-        eventsOpen = true;
+        eventsOpen = false;     //轮到玩家(4-20)时打开
     }
 
     //摆牌: 3n+2 张时最后一张(摸的牌)隔开
@@ -304,6 +304,7 @@ public class HandsPai : PaiArr
     public void ReConncet(byte[] count, List<byte> mypai, byte lastpai)
     {
         Init();
+        eventsOpen = true;      //重连后手牌照旧能点
         hands[0].AddRange(mypai);
         SortHandsPai(0, false);
         if (lastpai != 0 && hands[0].Count % 3 == 2 && hands[0].Remove(lastpai)) hands[0].Add(lastpai);
