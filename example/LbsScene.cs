@@ -1,4 +1,5 @@
 // The LBS (social) scene of the hall, built as Unity's scene loading would.
+using System.Linq;
 using UnityEngine;
 
 public static partial class Scene
@@ -27,7 +28,16 @@ public static partial class Scene
         Set(email, "msgItems", Rows<MsgItem>(pages[0], "msg", 4));
         Set(email, "giftItems", Rows<SendGiftItem>(pages[1], "sendgift", 4));
         var chat = tips.transform.FindChild("ChatTip").GetComponent<ChatTip>();
-        Set(chat, "mychatItem", Rows<MyChatItem>(chat.gameObject, "chat", 8));
+        // the chat rows lie on a panel that their drag scrolls up and down
+        var list = Add<UIPanel>(chat.gameObject, "ChatList");
+        var scroll = list.gameObject.AddComponent<UIScrollView>();
+        scroll.movement = UIScrollView.Movement.Vertical;
+        Set(chat, "ChatListT", list.transform);
+        Set(chat, "ChatListP", list);
+        var drags = Rows<UIDragScrollView>(list.gameObject, "chat", 8);
+        foreach (var d in drags)
+            d.scrollView = scroll;
+        Set(chat, "mychatItem", drags.Select(d => d.gameObject.AddComponent<MyChatItem>()).ToArray());
         tips.transform.FindChild("Confirm").gameObject.SetActive(false);
         WireAll(Lbs);
         foreach (var p in Lbs.transform.Find("UiFrmNewLBS/MapItems").GetComponentsInChildren<UILabel>(true))

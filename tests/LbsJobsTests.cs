@@ -40,7 +40,7 @@ public class LbsJobsTests : IDisposable
     static void Input(string path, string value) => At(path).GetComponent<UIInput>().value = value;
     static int Served(string part) => Program.Web.Served.Count(s => s.Contains(part));
 
-    const string Friends = "UiFrmNewLBS/MyFriendPanel/friendList/", Tips = "CtrlTips/";
+    const string Friends = "UiFrmNewLBS/MyFriendPanel/friendList/", Tips = "CtrlTips/", Chat = Tips + "ChatTip/ChatList/";
 
     [Fact]
     public void S1_FriendListThenAFriendsInfoWithTheGiftsReceived()
@@ -59,12 +59,23 @@ public class LbsJobsTests : IDisposable
     }
 
     [Fact]
-    public void S2_ChatTextIsSentSavedAndListedVoiceNeedsVipThenIsUploadedSentAndPlayed()
+    public void S2_ChatShowsAndPlaysTheFriendsMessagesSendsTextAndVipVoiceSavedAndListedPagesByDragging()
     {
+        long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        lock (Program.Web.Store)
+        {
+            for (int i = 1; i <= 8; i++)
+                Program.Web.Store.messages.Add(new WebMessage { from = "10002", to = "10001", text = "t" + i, type = 1, time = now - 100 + i });
+            Program.Web.Store.messages.Add(new WebMessage { from = "10002", to = "10001", text = Program.Web.BaseUrl + "file/voice/li.dat", type = 2, time = now - 50 });
+            Program.Web.Store.files["voice/li.dat"] = Zip.ZipDate(new byte[1600]);
+        }
         Login(vip: 0);
         Send("MyFriendPanel", "Show", 0);
         Send("friend0", "sm_click");
         Send("CtrlTips", "ShowMsg");
+        Assert.Equal(("播放语音", true, "t8"), (Text(Chat + "chat0/lbsms0"), Shown(Chat + "chat0/SMS0"), Text(Chat + "chat1/lbsms0")));
+        Send("chat0", "OnClick");
+        Assert.Equal((1, "语音已播放"), (Served("GET /file/voice/li.dat"), Text(Chat + "chat0/lbsms0")));
         Send("ChatTip", "sm_click_SendChat");           // empty: nothing sent
         Assert.Equal(0, Served("oper=5&"));
         Send("ChatTip", "sm_click_yuyin");              // no VIP: the upgrade tip
@@ -74,7 +85,7 @@ public class LbsJobsTests : IDisposable
         Send("ChatTip", "sm_click_SendChat");
         Assert.Equal(1, Served("oper=5&uid=10001&pwd=md5&fuid=10002&msg=Zhangυσξ1υσξ0υσξ"));
         Assert.Equal(1, Served("υσξhelloυσξ10001υσξ200000υσξ0υσξ1υσξnull"));
-        Assert.Equal("hello", Text(Tips + "ChatTip/chat0/lbsms1"));
+        Assert.Equal("hello", Text(Chat + "chat0/lbsms1"));
         Assert.Contains("hello", File.ReadAllText(GameConfig.GameDataPath + "10001//10002"));
 
         Login(vip: 1);
@@ -84,10 +95,14 @@ public class LbsJobsTests : IDisposable
         Send("ChatTip", "End_RecordSound", null, 1f);
         Assert.Equal(1, Served("POST /upload"));
         Assert.Equal(1, Served("υσξ2υσξnull"));
-        string voice = "chat" + Enumerable.Range(0, 2).First(i => Text(Tips + "ChatTip/chat" + i + "/lbsms1") == "播放语音");
+        string voice = "chat" + Enumerable.Range(0, 2).First(i => Text(Chat + "chat" + i + "/lbsms1") == "播放语音");
         Send(voice, "OnClick");
         Assert.Equal(1, Served("GET /file/voice/10001_"));
-        Assert.Equal("语音已播放", Text(Tips + "ChatTip/" + voice + "/lbsms1"));
+        Assert.Equal("语音已播放", Text(Chat + voice + "/lbsms1"));
+
+        Assert.True(Shown(Chat + "chat7"));             // 11 messages: dragging the list down brings the older ones
+        Send("chat0", "OnDrag", new Vector2(0, -170));
+        Assert.Equal(("t1", false), (Text(Chat + "chat6/lbsms0"), Shown(Chat + "chat7")));
     }
 
     [Fact]
@@ -121,13 +136,17 @@ public class LbsJobsTests : IDisposable
     [Fact]
     public void S4_NearbyPlayersAndQpsPlacesWithDistanceMapPointAndVipName()
     {
-        Login();
+        Environment.SetEnvironmentVariable("MJ_LOCATION", "123.44,41.805");     // the device stands where the store puts Li
+        Dispose();
+        Program.Start(0, 0);
+        Environment.SetEnvironmentVariable("MJ_LOCATION", null);
+        Program.Command("server 1 1 b:3 i:10002 s:Li s:2 s: s:md5 l:50000 l:0 l:0 b:1");
         Send("MyFriendPanel", "Show", 1);
         const string near = "UiFrmNewLBS/MyFriendPanel/nearList/", qps = "UiFrmNewLBS/MyFriendPanel/qpsList/";
-        Assert.Equal(1, Served("oper=4&uid=10001&pwd=md5&x=123.43&y=41.80"));
-        Assert.Equal(("Li", "998米", "Wang", "4万米"), (Text(near + "near0/lbnick"), Text(near + "near0/lbdis"), Text(near + "near1/lbnick"), Text(near + "near1/lbdis")));
-        Assert.Equal(("Li", "Wang"), (Text("UiFrmNewLBS/MapItems/points0"), Text("UiFrmNewLBS/MapItems/points1")));
-        Assert.True(At("UiFrmNewLBS/MapItems/points0").localPosition.x > 0);
+        Assert.Equal(1, Served("oper=4&uid=10002&pwd=md5&x=123.44&y=41.805"));
+        Assert.Equal(("Zhang", "998米", "Wang", "4万米"), (Text(near + "near0/lbnick"), Text(near + "near0/lbdis"), Text(near + "near1/lbnick"), Text(near + "near1/lbdis")));
+        Assert.Equal(("Zhang", "Wang"), (Text("UiFrmNewLBS/MapItems/points0"), Text("UiFrmNewLBS/MapItems/points1")));
+        Assert.True(At("UiFrmNewLBS/MapItems/points0").localPosition.x < 0);
 
         Send("MyFriendPanel", "Show", 2);
         Assert.Equal(("Happy room", "VIP", "Qipai 2", ""), (Text(qps + "qps0/lbnick"), Text(qps + "qps0/lbsex"), Text(qps + "qps1/lbnick"), Text(qps + "qps1/lbsex")));
@@ -186,6 +205,7 @@ public class LbsJobsTests : IDisposable
     [Fact]
     public void S7_GodOfWealthCostCoinsShortWorshipAndTooManyTimes()
     {
+        Program.Web.Draws = new System.Random(7);       // a known draw: the first worship does not win
         Login(coin0: 5000);
         Send("UiFrmNewLBS", "sm_click_caishen");
         Assert.Equal("10000金币", Text(Tips + "Caishen/lbcost"));

@@ -18,7 +18,8 @@ namespace Servers
         readonly HttpListener listener = new HttpListener();
         readonly TextWriter log;
         readonly List<string> served = new List<string>();
-        readonly Random rnd;
+        // The god of wealth's draws; a test that needs a known draw sets its own seed.
+        public Random Draws = new Random();
         public readonly WebStore Store;
         public string BaseUrl { get; }
         // Every request served, as printed: "web <- POST /friend oper=5&uid=..."
@@ -36,7 +37,6 @@ namespace Servers
             }
             this.log = log ?? Console.Out;
             Store = store ?? WebStore.Load();
-            rnd = new Random(Store.caishen.seed);
             BaseUrl = "http://127.0.0.1:" + port + "/";
             listener.Prefixes.Add(BaseUrl);
             listener.Start();
@@ -110,9 +110,11 @@ namespace Servers
         static string Ret(string result, string msg) => Json(new { result, msg });
         static string List(object rows) => Json(new { result = "0", msg = "", arr8 = rows });
 
-        object Row(WebPlayer p, WebMessage m) => new
+        static string NewHead(WebPlayer p, string none = "") => int.Parse(p.headindx) > 0 ? p.uid + "_" + p.headindx : none;
+
+        object Row(WebPlayer p, WebMessage m, string noHead = "") => new
         {
-            p.uid, p.nick, p.head, newhead = int.Parse(p.headindx) > 0 ? p.uid + "_" + p.headindx : "", p.sex,
+            p.uid, p.nick, p.head, newhead = NewHead(p, noHead), p.sex,
             msg = m == null ? "" : m.text, time = m == null ? "" : m.time.ToString(), MsgType = m == null ? 0 : m.type,
         };
 
@@ -138,11 +140,12 @@ namespace Servers
                 case 6:     // look up a player
                     if (f == null) return Ret("0", "没有这个玩家");
                     return List(new[] { new { f.uid, f.head, f.headindx, f.nick } });
-                case 10:    // msg "0": the chat with fuid was opened, its messages are read; else a mail message
+                case 10:    // msg "0": the chat with fuid was opened, its unread messages come back (newest first, in the client's record form) and are read; else a mail message
                     if (msg == "0")
                     {
-                        Store.messages.FindAll(m => m.from == fuid && m.to == uid).ForEach(m => m.read = true);
-                        return Ret("0", "");
+                        List<WebMessage> unread = Store.messages.FindAll(m => m.from == fuid && m.to == uid && !m.read);
+                        unread.ForEach(m => m.read = true);
+                        return List(Enumerable.Reverse(unread).Select(m => new { msg = string.Join("υσξ", f.nick, f.head, 0, m.time, m.text, f.uid, f.coin, 0, m.type, NewHead(f, "null")), stime = m.time.ToString() }).ToList());
                     }
                     if (f == null) return Ret("1", "没有这个玩家");
                     Store.messages.Add(new WebMessage { from = uid, to = fuid, text = msg, type = 1, time = Now });
@@ -152,7 +155,7 @@ namespace Servers
                         .Select(p => Row(p, Store.messages.LastOrDefault(m => m.from == p.uid && m.to == uid && !m.read))).ToList());
                 case 21:    // mail: messages to me, newest first
                     return List(Store.messages.Where(m => m.to == uid && Store.Player(m.from) != null).OrderByDescending(m => m.time)
-                        .Select(m => Row(Store.Player(m.from), m)).ToList());
+                        .Select(m => Row(Store.Player(m.from), m, "null")).ToList());
                 case 22:    // gifts I sent
                     return List(Store.gifts.Where(g => g.from == uid).OrderByDescending(g => g.time)
                         .Select(g => new { g.toolid, ToNick = Store.Player(g.to)?.nick, sendt = g.time.ToString() }).ToList());
@@ -170,8 +173,9 @@ namespace Servers
             {
                 WebPlayer me = Store.Player(uid);
                 long price = long.Parse(q["coinval"]);
-                if (me == null || me.coin < price) return Ret("1", "金币不足");
-                me.coin -= price;
+                bool points = q["cointype"] == "1";
+                if (me == null || (points ? me.points : me.coin) < price) return Ret("1", points ? "积分不足" : "金币不足");
+                if (points) me.points -= price; else me.coin -= price;
             }
             Store.gifts.Add(new WebGift { from = uid, to = q["fuid"], toolid = q["toolid"], count = 1, time = Now });
             return Ret("0", "礼物已送出");
@@ -195,13 +199,13 @@ namespace Servers
                     if (me.coin < cost) return Ret("3", "金币不足");
                     me.coin -= cost;
                     Store.caishenTimes[uid] = times + 1;
-                    if (rnd.NextDouble() >= Store.caishen.odds) return Ret("1", "没有中奖");
+                    if (Draws.NextDouble() >= Store.caishen.odds) return Ret("1", "没有中奖");
                     me.coin += long.Parse(Store.caishen.prize.Split('_')[0]);
                     return Ret("0", Store.caishen.prize);
                 case 4:     // players nearby
                     return List(Store.players.Where(p => p.uid != uid).Select(p => new
                     {
-                        p.uid, p.nick, p.head, newhead = int.Parse(p.headindx) > 0 ? p.uid + "_" + p.headindx : "", p.sex,
+                        p.uid, p.nick, p.head, newhead = NewHead(p), p.sex,
                         distance = Distance(x, y, p.x, p.y), lng = p.x, lat = p.y,
                     }).OrderBy(p => p.distance).ToList());
                 case 5:     // QPS places nearby

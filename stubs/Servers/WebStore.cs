@@ -6,12 +6,12 @@ using System.Text.Json;
 
 namespace Servers
 {
-    public class WebPlayer { public string uid, nick, head, headindx; public int sex; public double x, y; public long coin; }
+    public class WebPlayer { public string uid, nick, head, headindx; public int sex; public double x, y; public long coin, points; }
     public class WebMessage { public string from, to, text; public int type; public long time; public bool read; }
     public class WebGift { public string from, to, toolid; public int count; public long time; }
     public class WebQps { public string uid, nick, actName; public int vip; public double x, y; }
     public class WebPromotion { public string uid, msg, failuretime; }
-    public class WebCaishen { public double odds; public int seed; public string prize; public int maxTimes; }
+    public class WebCaishen { public double odds; public string prize; public int maxTimes; }
 
     public class WebStore
     {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using LitJson;
 
@@ -53,19 +54,39 @@ public class OperWWW : MonoBehaviour
     }
 
     /// <summary>
-    /// 好友操作: 2 加好友 3 删除好友 5 聊天 6 查玩家 10 发消息 (msg "0": 打开聊天, 消息已读); 结果由 event_mychatoper 返回
+    /// 好友操作: 2 加好友 3 删除好友 5 聊天 6 查玩家 10 发消息 (msg "0": 打开聊天, 返回好友的未读消息); 结果由 event_mychatoper 返回
     /// </summary>
     public void friendOper(int oper, string fuid, string msg, bool noUse)
     {
         WWWForm form = FriendForm(oper, fuid);
         form.AddField("msg", msg);
+        if (oper == 10 && msg == "0")
+        {
+            GetList<smstotime>(GameConfig.URL_Friend, form, list => KeepFriendMsgs(fuid, list));
+            return;
+        }
         StartCoroutine(GameWWW.LyxWWW(GameConfig.URL_Friend, form, 1, 10, 0, (result, btime, etime, delaytime, www, arg) =>
         {
-            if (oper == 10 && msg == "0")
-                return;
             if (event_mychatoper != null)
                 event_mychatoper(www.text, oper, fuid, msg);
         }, null));
+    }
+
+    /// <summary>
+    /// 打开聊天时返回好友的未读消息 (新的在前): 存入本地聊天记录的前面 (ToOrRecive 为空: 好友发来的), 聊天打开着就重新显示
+    /// </summary>
+    void KeepFriendMsgs(string fuid, List<smstotime> msgs)
+    {
+        if (msgs == null || msgs.Count == 0)
+            return;
+        string txtPath = GameConfig.GameDataPath + Desk.Players[0].Uid + "//" + fuid;
+        Smsdetail info = File.Exists(txtPath) ? JsonMapper.ToObject<Smsdetail>(File.ReadAllText(txtPath)) : new Smsdetail();
+        info.fuid = fuid;
+        info.msgs.InsertRange(0, msgs);
+        Directory.CreateDirectory(GameConfig.GameDataPath + Desk.Players[0].Uid);
+        File.WriteAllText(txtPath, JsonMapper.ToJson(info));
+        if (ChatTip.Self.gameObject.activeSelf)
+            CtrlTips.Self.ShowMsg();
     }
 
     /// <summary>

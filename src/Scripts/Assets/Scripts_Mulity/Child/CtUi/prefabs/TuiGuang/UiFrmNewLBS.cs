@@ -11,7 +11,7 @@ public class UiFrmNewLBS : UIFrmBase
     /// 请求进行中, 按钮不响应
     /// </summary>
     public static bool isLock = false;
-    //我的经纬度 (这里没有定位: 默认沈阳)
+    //我的经纬度 (定位失败时默认沈阳)
     public static string MyPosx = "123.43";
     public static string MyPosy = "41.80";
     [SerializeField]
@@ -34,6 +34,12 @@ public class UiFrmNewLBS : UIFrmBase
     {
         base.Init();
         isLock = false;
+        Input.location.Start();
+        if (Input.location.status == LocationServiceStatus.Running)
+        {
+            MyPosx = Input.location.lastData.longitude.ToString();
+            MyPosy = Input.location.lastData.latitude.ToString();
+        }
         MyFriendPanel.Self.Show(0);
         Show();
     }
