@@ -78,9 +78,8 @@ public static class Program
             foreach (var m in c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 if (c.gameObject == go && m.Name == method && m.GetParameters().Length == 1)
                 {
-                    var xy = s.Split(',');
                     if (m.GetParameters()[0].ParameterType == typeof(Vector2))  // a drag's delta: X,Y
-                        return new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+                        return new Vector2(float.Parse(s.Split(',')[0], CultureInfo.InvariantCulture), float.Parse(s.Split(',')[1], CultureInfo.InvariantCulture));
                     return Convert.ChangeType(s, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture);
                 }
         return s;
