@@ -40,6 +40,11 @@ public static partial class Scene
         Set(chat, "mychatItem", drags.Select(d => d.gameObject.AddComponent<MyChatItem>()).ToArray());
         tips.transform.FindChild("Confirm").gameObject.SetActive(false);
         WireAll(Lbs);
+        // a chat row's side holds its label, head and time, so a hidden side shows none of them
+        foreach (var row in drags.Select(d => d.transform))
+            foreach (var part in new[] { "lbsms", "texturefhead", "lbtime" })
+                for (int s = 0; s < 2; s++)
+                    row.Find(part + s).SetParent(row.Find("SMS" + s));
         foreach (var p in Lbs.transform.Find("UiFrmNewLBS/MapItems").GetComponentsInChildren<UILabel>(true))
             p.gameObject.SetActive(false);
         return Lbs;

@@ -73,9 +73,9 @@ public class LbsJobsTests : IDisposable
         Send("MyFriendPanel", "Show", 0);
         Send("friend0", "sm_click");
         Send("CtrlTips", "ShowMsg");
-        Assert.Equal(("播放语音", true, "t8"), (Text(Chat + "chat0/lbsms0"), Shown(Chat + "chat0/SMS0"), Text(Chat + "chat1/lbsms0")));
+        Assert.Equal(("播放语音", true, "t8"), (Text(Chat + "chat0/SMS0/lbsms0"), Shown(Chat + "chat0/SMS0"), Text(Chat + "chat1/SMS0/lbsms0")));
         Send("chat0", "OnClick");
-        Assert.Equal((1, "语音已播放"), (Served("GET /file/voice/li.dat"), Text(Chat + "chat0/lbsms0")));
+        Assert.Equal((1, "语音已播放"), (Served("GET /file/voice/li.dat"), Text(Chat + "chat0/SMS0/lbsms0")));
         Send("ChatTip", "sm_click_SendChat");           // empty: nothing sent
         Assert.Equal(0, Served("oper=5&"));
         Send("ChatTip", "sm_click_yuyin");              // no VIP: the upgrade tip
@@ -85,7 +85,7 @@ public class LbsJobsTests : IDisposable
         Send("ChatTip", "sm_click_SendChat");
         Assert.Equal(1, Served("oper=5&uid=10001&pwd=md5&fuid=10002&msg=Zhangυσξ1υσξ0υσξ"));
         Assert.Equal(1, Served("υσξhelloυσξ10001υσξ200000υσξ0υσξ1υσξnull"));
-        Assert.Equal("hello", Text(Chat + "chat0/lbsms1"));
+        Assert.Equal(("hello", false), (Text(Chat + "chat0/SMS1/lbsms1"), Shown(Chat + "chat0/SMS0/lbsms0")));   // the side it hides shows nothing
         Assert.Contains("hello", File.ReadAllText(GameConfig.GameDataPath + "10001//10002"));
 
         Login(vip: 1);
@@ -95,14 +95,14 @@ public class LbsJobsTests : IDisposable
         Send("ChatTip", "End_RecordSound", null, 1f);
         Assert.Equal(1, Served("POST /upload"));
         Assert.Equal(1, Served("υσξ2υσξnull"));
-        string voice = "chat" + Enumerable.Range(0, 2).First(i => Text(Chat + "chat" + i + "/lbsms1") == "播放语音");
+        string voice = "chat" + Enumerable.Range(0, 2).First(i => Text(Chat + "chat" + i + "/SMS1/lbsms1") == "播放语音");
         Send(voice, "OnClick");
         Assert.Equal(1, Served("GET /file/voice/10001_"));
-        Assert.Equal("语音已播放", Text(Chat + voice + "/lbsms1"));
+        Assert.Equal("语音已播放", Text(Chat + voice + "/SMS1/lbsms1"));
 
         Assert.True(Shown(Chat + "chat7"));             // 11 messages: dragging the list down brings the older ones
         Send("chat0", "OnDrag", new Vector2(0, -170));
-        Assert.Equal(("t1", false), (Text(Chat + "chat6/lbsms0"), Shown(Chat + "chat7")));
+        Assert.Equal(("t1", false), (Text(Chat + "chat6/SMS0/lbsms0"), Shown(Chat + "chat7")));
     }
 
     [Fact]
