@@ -25,6 +25,7 @@ public static class Program
     public static void Start(int gamePort, int webPort)
     {
         Engine.Reset();
+        Engine.DumpNote = c => c is Majiang m && m.color == MjColor.select ? "marked" : null; // tiles marked by a hover
         Game = new GameServer(gamePort);
         Web = new WebServer(webPort);
         GameConfig.GameServerPort = Game.Port;
@@ -45,20 +46,20 @@ public static class Program
             return;
         switch (w[0])
         {
-            case "server":
+            case "server" when w.Length > 2:
                 Game.Send(line.Substring(7));
                 var watch = Stopwatch.StartNew();
                 while (MessageManage.Socket.Frames.IsEmpty && watch.ElapsedMilliseconds < 2000) { }
                 Engine.Step();
                 break;
-            case "send":
+            case "send" when w.Length > 2:
                 var go = Scene.Find(w[1]);
                 if (go == null)
                     Console.WriteLine("no object " + w[1]);
                 else
-                    go.SendMessage(w[2], w.Length > 3 ? Arg(go, w[2], line.Substring(line.IndexOf(w[2]) + w[2].Length + 1)) : null);
+                    go.SendMessage(w[2], w.Length > 3 ? Arg(go, w[2], string.Join(" ", w, 3, w.Length - 3)) : null);
                 break;
-            case "wait":
+            case "wait" when w.Length > 1:
                 Engine.Run(float.Parse(w[1], CultureInfo.InvariantCulture));
                 break;
             case "show":

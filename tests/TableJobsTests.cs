@@ -115,6 +115,16 @@ public class TableJobsTests : IDisposable
     }
 
     [Fact]
+    public void T3_the_round_starts_also_when_the_opponent_deals()
+    {
+        Setup(0);
+        Cmd("server 3 2 b:4 b:0 i:0 s:x s:begin", "send uiMainOper sm_Begin_Click", "server 4 12 i:2 b:1",
+            "server 4 10 b:1 b:1 b:3 b:4 b:0 b:0 b:0 b:13 " + Hand.Substring(0, Hand.Length - 4), "wait 11");
+        Assert.True(Sent("4-10 b:0"));
+        Assert.Equal(13, Tiles("HandsPai0").Split(' ').Length);
+    }
+
+    [Fact]
     public void T4_flowers_are_replaced_one_by_one()
     {
         Setup(2, Hand.Replace("b:5", "b:46"));
@@ -169,7 +179,7 @@ public class TableJobsTests : IDisposable
     {
         Setup();
         Cmd(Round.Take(6).ToArray());
-        Cmd("server 4 20 b:1 i:0 b:3 i:81", "server 4 21 b:1 b:2 b:27 b:0", "wait 1", "send uiGameOper sm_chi_click");
+        Cmd("server 4 20 b:1 i:0 b:3 i:81", "server 4 21 b:1 b:2 b:27 b:0", "wait 1", "send uiGameOper sm_chi_click", "wait 9");
         Assert.Equal("25 26 27 26 27 28 27 28 29", Tiles("objSelectShow"));
         Cmd("send objSelectShow/mj25 OnClick");
         Assert.True(Sent("4-21 b:0 b:5 b:25 b:0"));
@@ -218,6 +228,17 @@ public class TableJobsTests : IDisposable
         Assert.True(Sent("4-21 b:0 b:15 b:27 b:1"));
         Cmd("server 4 21 b:0 b:15 b:27 b:1", "server 4 48 b:0 i:100 i:2 i:0 b:0 b:0 b:0 l:8589934592 l:17592186044416 l:0 i:2 b:1 b:1", "wait 5");
         Assert.Equal(new[] { "平和", "2番", "点炮", "+400" }, new[] { "txtHuname0", "txtHufan0", "txtHuType", "txtDefen" }.Select(n => Text("uiHuPai/" + n)));
+        Cmd("server 4 48 b:0 i:100 i:2 i:0 b:0 b:0 b:0 l:8589934592 l:17592186044416 l:0 i:2 b:0", "wait 5");
+        Assert.Equal("0", Text("uiHuPai/txtDefen"));
+    }
+
+    [Fact]
+    public void T10_a_hu_on_a_discard_of_a_tile_already_held_adds_it_to_the_hand()
+    {
+        Setup();
+        Cmd(Round.Take(6).ToArray());
+        Cmd("server 4 20 b:1 i:0 b:3 i:81", "server 4 21 b:1 b:2 b:1 b:0", "wait 1", "server 4 21 b:0 b:15 b:1 b:1", "wait 1");
+        Assert.Equal(14, Tiles("HandsPai0").Split(' ').Length);
     }
 
     [Fact]
@@ -262,11 +283,12 @@ public class TableJobsTests : IDisposable
     {
         Setup(0);
         Cmd("server 3 2 b:2 b:0 i:0 s:x s:reconnect", "server 4 60 b:2 b:13 b:13 b:1 b:2 b:2 b:1 b:21 b:1 b:22 b:1 b:23 b:1 b:24 b:1 b:25 b:1 b:26 b:1 " +
-            "b:27 b:2 b:28 b:1 b:29 b:1 b:3 b:4 b:0 b:0 b:7 b:1 b:6 b:0 b:2 b:2 b:0 b:5 b:0 b:2 b:1 b:3 b:0 b:2 b:81 b:0 i:2 b:1 b:0 b:0 b:1 b:0 b:0");
+            "b:27 b:2 b:28 b:1 b:29 b:1 b:3 b:4 b:0 b:0 b:7 b:1 b:6 b:0 b:3 b:2 b:0 b:5 b:0 b:8 b:1 b:2 b:0 b:2 b:1 b:3 b:0 b:2 b:81 b:0 i:2 b:1 b:0 b:0 b:1 b:0 b:0");
         Assert.True(Sent("4-1 b:20"));
         Assert.Equal("1 1 2 21 22 23 24 25 26 27 27 28 29", Tiles("HandsPai0"));
         Assert.Equal(13, Tiles("HandsPai1").Split(' ').Length);
         Assert.Equal(new[] { "5", "3" }, new[] { Tiles("DachuPai0"), Tiles("DachuPai1") });
+        Assert.Equal("2 2 2 2", Tiles("CpgPai1"));
         Assert.True(Active("uiLaizi/mj6") && Active("uiGameOper/objtingArr1"));
         Assert.Equal("200", Text("uiBtnFunction/txtCurrShow"));
         Assert.True(Sent("4-21 b:0 b:18 b:0 b:0"));

@@ -86,6 +86,9 @@ namespace UnityEngine
             }
         }
 
+        // The host's own text for a component of a game script (null = none).
+        public static Func<Component, string> DumpNote;
+
         // Every active object by path, one a line, with the text of its enabled components (a label's text).
         public static string Dump()
         {
@@ -101,7 +104,7 @@ namespace UnityEngine
             sb.Append(path);
             foreach (var c in go.components)
             {
-                string text = c is Behaviour b && !b.enabled ? null : c.DumpText();
+                string text = c is Behaviour b && !b.enabled ? null : c.DumpText() ?? DumpNote?.Invoke(c);
                 if (text != null) sb.Append(": ").Append(text);
             }
             sb.Append('\n');

@@ -198,7 +198,7 @@ public class DeskPai : PaiArr
           }
           else
           {
-            Tail.PlayAni(MjAni.mjNextAni, true);
+            Tail.PlayAni(MjAni.mjNextAni, false);
           }
 
         }

@@ -63,6 +63,7 @@ public class CpgPai : PaiArr
         {
             opers[player].Add(oper);
             opPai[player].Add(val);
+            idx = opers[player].Count - 1;
         }
         Refresh(player);
         if (oper == PaiOper.OPER_BGANG)

@@ -850,7 +850,7 @@ public class GameRun : MonoBehaviour
 		currDeskData.CaifuPower = caifu;
 		currDeskData.DeskDijin = Room.currRoomInfo.diJin * caifu;
         byte[] siteidxs = new byte[2];
-        if (currDeskData.haveTingpai[0] == true || currDeskData.haveTingpai[1] == true)
+        if (ting0 != 0 || ting1 != 0)
         {
             SoundHelper.Self.PlaySound("ting");
             SoundHelper.Self.SetBackSound(0.01f, 1f);

@@ -194,7 +194,7 @@ public class HandsPai : PaiArr
     public void PlayerHuAni(byte player, byte pai)
     {
         int idx = hands[player].LastIndexOf(pai);
-        if (idx < 0)
+        if (idx < 0 || hands[player].Count % 3 == 1)
         {
             hands[player].Add(pai);
         }

@@ -176,9 +176,9 @@ public class uiHuPai : MonoBehaviour
             }
             #endregion
             int currlen = len0 - 1;//当前数字的位置（0位数开始）
-            if (num1 == num2)//两个数字相等不做任何处理
+            if (num1 == num2)//两个数字相等直接显示
             {
-
+                lable.text = endNum.ToString();
             }
             else
             {

@@ -154,7 +154,7 @@ public class uiSfItem : MonoBehaviour {
             }
 
             SoundHelper.Self.PlaySound("numAdd");
-            StartCoroutine(numberAni(txtDefen, 0, (long)Mathf.Abs(defen), flg, 1f));
+            StartCoroutine(numberAni(txtDefen, 0, System.Math.Abs(defen), flg, 1f));
         }
 
         //数字动画

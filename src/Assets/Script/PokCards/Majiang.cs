@@ -77,8 +77,6 @@ public class Majiang : MonoBehaviour
         }
     }
 
-    protected override string DumpText() { return color == MjColor.select ? "marked" : null; }    //场景列表里标出变色的牌
-
     void OnClick()
     {
         if (eventsEnable && eventPai != null) eventPai(this, 0);

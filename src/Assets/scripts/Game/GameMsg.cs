@@ -203,9 +203,8 @@ public class GameMsg : MonoBehaviour
                 hands[x] = hands[y];
                 hands[y] = pai;
             }
-
-            GameRun.Self.G_Begin(caifu, tou, hands);
         }
+        GameRun.Self.G_Begin(caifu, tou, hands);
     }
 
     private void DealMsg_4_11(MessageDate msg)

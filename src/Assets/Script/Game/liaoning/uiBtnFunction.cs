@@ -269,6 +269,7 @@ public class uiBtnFunction : MonoBehaviour
         transOther.SetActive(false);
         isOnclick = true;
         shotName = GameConfig.GameName + ".png";
+        File.Delete(Application.persistentDataPath + "/" + shotName);
         Application.CaptureScreenshot(shotName);
        
         yield return new WaitForEndOfFrame();
@@ -310,8 +311,9 @@ public class uiBtnFunction : MonoBehaviour
                     jc.CallStatic("printScreen", Application.persistentDataPath + "/" + shotName);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Debug.LogError(e.Message);
             }
         }
     }

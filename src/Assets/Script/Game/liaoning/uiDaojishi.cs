@@ -60,7 +60,7 @@ public class uiDaojishi : MonoBehaviour
 
     public void ShowOperAddTime(float tm)
     {
-        if (!flgAni)
+        if (flgAni)
             expAniTime += tm;
     }
 

@@ -91,7 +91,7 @@ public class uiGameBegin : MonoBehaviour
             infos.Add(new tmpMoney(i, Desk.Players[i].m_Coin0));
         }
 
-        infos.Sort((a, b) => { return (int)(b.coin - a.coin); });
+        infos.Sort((a, b) => { return b.coin.CompareTo(a.coin); });
         for (byte i = 0; i < 1; i++)
         {
             pMoneyIndex[infos[i].index].gameObject.SetActive(true);
