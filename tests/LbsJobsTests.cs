@@ -103,6 +103,18 @@ public class LbsJobsTests : IDisposable
         Assert.True(Shown(Chat + "chat7"));             // 11 messages: dragging the list down brings the older ones
         Send("chat0", "OnDrag", new Vector2(0, -170));
         Assert.Equal(("t1", false), (Text(Chat + "chat6/SMS0/lbsms0"), Shown(Chat + "chat7")));
+
+        lock (Program.Web.Store)                        // another friend's chat, with fewer messages, pages from its start
+        {
+            Program.Web.Store.friends.Add(new[] { "10001", "10003" });
+            for (int i = 1; i <= 9; i++)
+                Program.Web.Store.messages.Add(new WebMessage { from = "10003", to = "10001", text = "w" + i, type = 1, time = now - 20 + i });
+        }
+        Send("MyFriendPanel", "Show", 0);
+        Send("friend1", "sm_click");
+        Send("CtrlTips", "ShowMsg");
+        Send("chat0", "OnDrag", new Vector2(0, -170));
+        Assert.Equal(("w5", "w1", false), (Text(Chat + "chat0/SMS0/lbsms0"), Text(Chat + "chat4/SMS0/lbsms0"), Shown(Chat + "chat5")));
     }
 
     [Fact]

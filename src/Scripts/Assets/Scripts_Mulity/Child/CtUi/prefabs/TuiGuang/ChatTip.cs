@@ -61,6 +61,9 @@ public class ChatTip : MonoBehaviour {
             sm_click_wenzi();
             this.gameObject.SetActive(true);
             tempval = val;
+            uidmsg = new List<smstotime>();
+            curStartid = 0;
+            curEndid = 7;
             OperWWW.Self.friendOper(10, val.uid, "0", false);
 
             StartCoroutine(localjsons(string.Empty, string.Empty));
