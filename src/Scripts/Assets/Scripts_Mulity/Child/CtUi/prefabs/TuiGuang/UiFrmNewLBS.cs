@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -35,13 +36,23 @@ public class UiFrmNewLBS : UIFrmBase
         base.Init();
         isLock = false;
         Input.location.Start();
+        StartCoroutine(TakeLocation());
+        MyFriendPanel.Self.Show(0);
+        Show();
+    }
+
+    /// <summary>
+    /// 定位服务初始化完后取我的经纬度
+    /// </summary>
+    IEnumerator TakeLocation()
+    {
+        while (Input.location.status == LocationServiceStatus.Initializing)
+            yield return null;
         if (Input.location.status == LocationServiceStatus.Running)
         {
             MyPosx = Input.location.lastData.longitude.ToString();
             MyPosy = Input.location.lastData.latitude.ToString();
         }
-        MyFriendPanel.Self.Show(0);
-        Show();
     }
 
     /// <summary>
