@@ -1,6 +1,5 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
+using UnityEngine;
 using LitJson;
 
 /// <summary>
@@ -13,8 +12,7 @@ public class SrcItemConfig
 
     public static SrcItemConfig Load()
     {
-        string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Assets/Resources/Config/items.json");
-        return JsonMapper.ToObject<SrcItemConfig>(File.ReadAllText(path));
+        return JsonMapper.ToObject<SrcItemConfig>(Resources.Load<TextAsset>("Config/items").text);
     }
 
     public ItemSrc GetSrcItemById(int id)
