@@ -39,7 +39,8 @@ namespace UnityEngine
         static readonly HttpClient client = new HttpClient();
         Task request;
         bool timedOut;
-        public float timeout = 10;  // seconds the engine waits for the answer when a coroutine yields this request
+        float sentAt;
+        const float answerWait = 10;  // real seconds the engine waits for the answer (Unity's WWW has no timeout)
 
         public WWW(string url) => Send(url, null);
         public WWW(string url, WWWForm form) => Send(url, form?.Content());
@@ -58,7 +59,7 @@ namespace UnityEngine
         public byte[] bytes { get; private set; }
         public string text => bytes == null ? null : Encoding.UTF8.GetString(bytes);
         public string error { get; private set; }
-        public bool isDone => request.IsCompleted || timedOut;
+        public bool isDone => Time.time > sentAt && Wait();   // from the next frame on: the answer came, or the wait passed
         public Texture2D texture
         {
             get
@@ -72,6 +73,7 @@ namespace UnityEngine
         void Send(string url, HttpContent content)
         {
             this.url = url;
+            sentAt = Time.time;
             request = Fetch(content);
         }
 
@@ -89,7 +91,7 @@ namespace UnityEngine
         // Blocks until the answer came or the timeout passed; true then.
         internal bool Wait()
         {
-            if (!request.Wait(TimeSpan.FromSeconds(timeout)) && !timedOut) { timedOut = true; error = "Request timeout"; }
+            if (!request.Wait(TimeSpan.FromSeconds(answerWait)) && !timedOut) { timedOut = true; error = "Request timeout"; }
             return true;
         }
     }

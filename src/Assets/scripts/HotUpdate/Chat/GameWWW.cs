@@ -61,11 +61,12 @@ public static class GameWWW
         do
         {
             www = form == null ? new WWW(url) : new WWW(url, form);
-            www.timeout = timeout;
-            yield return www;
-        } while (www.error != null && ++i < tryTimes);
+            float start = Time.time;
+            while (!www.isDone && Time.time - start < timeout)
+                yield return null;
+        } while ((!www.isDone || www.error != null) && ++i < tryTimes);
         if (callback != null)
-            callback(www.error == null ? 0 : 1, btime, Time.time, delay, www, callbackArg);
+            callback(www.isDone && www.error == null ? 0 : 1, btime, Time.time, delay, www, callbackArg);
     }
 
     /// <summary>
