@@ -34,7 +34,10 @@ public class MyChatItem : MonoBehaviour
 		if(v.Length == 10)
 			gameObject.SetActive(true);
 		else
+		{
+			gameObject.SetActive(false);
 			return;
+		}
 		if(val.ToOrRecive==null)
 		{
 			SMS0.SetActive(true);
