@@ -123,10 +123,17 @@ public class ChatTip : MonoBehaviour {
             byte[] data = new byte[fs.Length];
             fs.Read(data, 0, (int)(fs.Length));
             string strFile = System.Text.Encoding.UTF8.GetString(data);
-
-            Smsdetail info = JsonMapper.ToObject<Smsdetail>(strFile);
             fs.Close();
             fs.Dispose();
+
+            Smsdetail info = new Smsdetail();
+            try
+            {
+                info = JsonMapper.ToObject<Smsdetail>(strFile) ?? info;
+            }
+            catch (Exception )
+            {
+            }
 
             File.Delete(txtPath);
             if (temp.stime != null)
