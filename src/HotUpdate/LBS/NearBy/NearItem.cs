@@ -63,7 +63,7 @@ public class NearItem : MonoBehaviour
 
 	void cb_loadHead(int ret,Texture2D Tex,object uid)
 	{
-		if(ret==0)
+		if(ret==0 && uid.ToString()==thisval.uid)
 		{
 			txhead.mainTexture = Tex;
 		}

@@ -21,6 +21,7 @@ public class MsgItem : MonoBehaviour
 		if(val!=null)
 		{
 			this.gameObject.SetActive(true);
+			tempval = val;
 			headimg.mainTexture = ResHelper.Self.GetHeadImg(val.head);
 			if(val.newhead!="null")
 			{
@@ -29,7 +30,6 @@ public class MsgItem : MonoBehaviour
 			lbnick.text = val.nick;
 			lbmsg.text= val.msg;
 			lbtime.text = val.time;
-			tempval = val;
 			if(val.MsgType == 2)
 			{
 				lbmsg.text = ConstString.Constring.strYuYin;
@@ -42,7 +42,7 @@ public class MsgItem : MonoBehaviour
 	
 	void cb_loadHead(int ret,Texture2D Tex,object uid)
 	{
-		if(ret==0)
+		if(ret==0 && uid.ToString()==tempval.uid)
 		{
 			headimg.mainTexture = Tex;
 		}
