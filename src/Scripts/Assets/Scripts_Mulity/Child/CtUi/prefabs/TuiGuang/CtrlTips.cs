@@ -102,6 +102,7 @@ public class CtrlTips : UIFrmBase
             }
             catch (System.Exception )
             {
+                UIManage.Self.GetFrm<UIFrmGirlTips>().Show(3, ConstString.Constring.strMissConnaction);
                 return;
             }
             if (obj.result == "0")//添加好友成功
@@ -123,6 +124,7 @@ public class CtrlTips : UIFrmBase
             }
             catch (System.Exception )
             {
+                UIManage.Self.GetFrm<UIFrmGirlTips>().Show(3, ConstString.Constring.strMissConnaction);
                 return;
             }
             if (obj.result == "0")//删除好友成功
@@ -158,8 +160,8 @@ public class CtrlTips : UIFrmBase
                         {
                             newhead = obj.arr8[0].uid + "_" + obj.arr8[0].headindx; 
                         }
-                      myadduid.setinfo(obj.arr8[0].head, newhead, obj.arr8[0].nick, obj.arr8[0].uid);
                     }
+                    myadduid.setinfo(obj.arr8[0].head, newhead, obj.arr8[0].nick, obj.arr8[0].uid);
                 }
                 else
                 {
