@@ -34,6 +34,8 @@ public class Gift : MonoBehaviour
     /// </summary>
     public void sm_click_gift(int idx)
     {
+        if (idx >= GameConfig.SrcItemList.SrcList.Count)
+            return;
         ItemSrc val = GameConfig.SrcItemList.SrcList[idx];
         if (isList)
             CtrlTips.Self.SendGift_List(val);
