@@ -61,6 +61,9 @@ public class ChatTip : MonoBehaviour {
             sm_click_wenzi();
             this.gameObject.SetActive(true);
             tempval = val;
+            uidmsg = new List<smstotime>();
+            curStartid = 0;
+            curEndid = 7;
             OperWWW.Self.friendOper(10, val.uid, "0", false);
 
             StartCoroutine(localjsons(string.Empty, string.Empty));
@@ -120,10 +123,17 @@ public class ChatTip : MonoBehaviour {
             byte[] data = new byte[fs.Length];
             fs.Read(data, 0, (int)(fs.Length));
             string strFile = System.Text.Encoding.UTF8.GetString(data);
-
-            Smsdetail info = JsonMapper.ToObject<Smsdetail>(strFile);
             fs.Close();
             fs.Dispose();
+
+            Smsdetail info = new Smsdetail();
+            try
+            {
+                info = JsonMapper.ToObject<Smsdetail>(strFile) ?? info;
+            }
+            catch (Exception )
+            {
+            }
 
             File.Delete(txtPath);
             if (temp.stime != null)
