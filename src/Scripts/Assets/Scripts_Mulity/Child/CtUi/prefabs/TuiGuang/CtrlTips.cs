@@ -268,8 +268,9 @@ public class CtrlTips : UIFrmBase
                         jo.CallStatic("get_Game", player.Uid.ToString(), player.sp.ToString(), tempGameval.id, player.Userid,player.pwdMd5);
                     }
                 }
-                catch (Exception )
+                catch (Exception e)
                 {
+                    Debug.LogError(e.Message);
                 }
             }
         }
