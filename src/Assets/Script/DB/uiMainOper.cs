@@ -148,7 +148,7 @@ public class uiMainOper : MonoBehaviour
         public void sm_share_click()
         {
             uiBtnFunction.Self.sm_share_click();
-            velnetraTalkingData.Self.SetUserEvent(UserWant.Game, Desk.Players[0], null, "Game click_share");
+            lyxTalkingData.Self.SetUserEvent(UserWant.Game, Desk.Players[0], null, "Game click_share");
         }
         /// <summary>
         /// 快充
@@ -168,7 +168,7 @@ public class uiMainOper : MonoBehaviour
         /// </summary>
         public void sm_Begin_Click()
         {
-            velnetraTalkingData.Self.SetUserEvent(UserWant.Game, Desk.Players[0], null, "Game click_Gamestart");
+            lyxTalkingData.Self.SetUserEvent(UserWant.Game, Desk.Players[0], null, "Game click_Gamestart");
             if (MessageLogic.m_LoginState == 3)
             {
                 GameRun.Self.G_Init(true);
@@ -206,7 +206,7 @@ public class uiMainOper : MonoBehaviour
         /// </summary>
         public void sm_Ready_Click()
         {
-            velnetraTalkingData.Self.SetUserEvent(UserWant.Game, Desk.Players[0], null, "Game click_GoOnGame");
+            lyxTalkingData.Self.SetUserEvent(UserWant.Game, Desk.Players[0], null, "Game click_GoOnGame");
             if (MessageLogic.m_LoginState == 3)
             {
                 haveClickJixu = true;
@@ -228,7 +228,7 @@ public class uiMainOper : MonoBehaviour
         /// </summary>
         public void sm_Leave_Click()
         {
-            velnetraTalkingData.Self.SetUserEvent(UserWant.Game, Desk.Players[0], null, "Game click_ChangeDesk");
+            lyxTalkingData.Self.SetUserEvent(UserWant.Game, Desk.Players[0], null, "Game click_ChangeDesk");
             if (MessageLogic.m_LoginState == 3)
             {
                 GameRun.Self.G_Init(true);
@@ -266,7 +266,7 @@ public class uiMainOper : MonoBehaviour
         /// </summary>
         public void sm_back_click()
         {
-            velnetraTalkingData.Self.SetUserEvent(UserWant.Game, Desk.Players[0], null, "Game click_GoBackHall");
+            lyxTalkingData.Self.SetUserEvent(UserWant.Game, Desk.Players[0], null, "Game click_GoBackHall");
             if (Desk.Players[0].State == (byte)GameSate.Be)
             {
                 UIManage.Self.LeaveGame();
