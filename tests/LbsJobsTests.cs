@@ -5,7 +5,7 @@ using Servers;
 using UnityEngine;
 using Xunit;
 
-// The social jobs S1-S8 through the example's scene, both server stand-ins running; the player 10001 Zhang logs in.
+// The social jobs through the example's scene, both server stand-ins running; the player 10001 Zhang logs in.
 [Collection("Engine")]
 public class LbsJobsTests : IDisposable
 {
@@ -43,7 +43,7 @@ public class LbsJobsTests : IDisposable
     const string Friends = "UiFrmNewLBS/MyFriendPanel/friendList/", Tips = "CtrlTips/", Chat = Tips + "ChatTip/ChatList/";
 
     [Fact]
-    public void S1_FriendListThenAFriendsInfoWithTheGiftsReceived()
+    public void FriendListThenAFriendsInfoWithTheGiftsReceived()
     {
         Login();
         Send("MyFriendPanel", "Show", 0);
@@ -59,7 +59,7 @@ public class LbsJobsTests : IDisposable
     }
 
     [Fact]
-    public void S2_ChatShowsAndPlaysTheFriendsMessagesSendsTextAndVipVoiceSavedAndListedPagesByDragging()
+    public void ChatShowsAndPlaysTheFriendsMessagesSendsTextAndVipVoiceSavedAndListedPagesByDragging()
     {
         long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         lock (Program.Web.Store)
@@ -118,7 +118,7 @@ public class LbsJobsTests : IDisposable
     }
 
     [Fact]
-    public void S3_AddAFriendFoundByIdThenDeleteIt()
+    public void AddAFriendFoundByIdThenDeleteIt()
     {
         Login();
         Send("CtrlTips", "ShowAddUid");
@@ -146,7 +146,7 @@ public class LbsJobsTests : IDisposable
     }
 
     [Fact]
-    public void S4_NearbyPlayersAndQpsPlacesWithDistanceMapPointAndVipName()
+    public void NearbyPlayersAndQpsPlacesWithDistanceMapPointAndVipName()
     {
         Environment.SetEnvironmentVariable("MJ_LOCATION", "123.44,41.805");     // the device stands where the store puts Li
         Dispose();
@@ -169,7 +169,7 @@ public class LbsJobsTests : IDisposable
     }
 
     [Fact]
-    public void S5_MailMessagesAndSentGiftsPagedByDragging()
+    public void MailMessagesAndSentGiftsPagedByDragging()
     {
         lock (Program.Web.Store)
             for (int i = 1; i <= 4; i++)
@@ -194,7 +194,7 @@ public class LbsJobsTests : IDisposable
     }
 
     [Fact]
-    public void S6_GiftFromTheBagElseBuyAndSendElseTheShopOrTheChargeFrame()
+    public void GiftFromTheBagElseBuyAndSendElseTheShopOrTheChargeFrame()
     {
         Login(coin1: 0);
         Program.Command("server 1 3 b:1 i:4 i:2");
@@ -215,7 +215,7 @@ public class LbsJobsTests : IDisposable
     }
 
     [Fact]
-    public void S7_GodOfWealthCostCoinsShortWorshipAndTooManyTimes()
+    public void GodOfWealthCostCoinsShortWorshipAndTooManyTimes()
     {
         Program.Web.Draws = new System.Random(7);       // a known draw: the first worship does not win
         Login(coin0: 5000);
@@ -238,7 +238,7 @@ public class LbsJobsTests : IDisposable
     }
 
     [Fact]
-    public void S8_PromotionRadarUpgradeActivitiesQpsVipAndGameInfoOffAndroid()
+    public void PromotionRadarUpgradeActivitiesQpsVipAndGameInfoOffAndroid()
     {
         Login();
         Send("CtrlTips", "ShowFbHd", 0);

@@ -115,8 +115,7 @@ public class NetworkTests : IDisposable
         MessageDate seen = null;
         new GameObject("Game").AddComponent<GameMsg>();
         MessageLogic.event_MessageArrivaled += m => seen = m;
-        GameObject table = new GameObject("Table");
-        table.AddComponent<GameRun>();
+        new GameObject("Table").AddComponent<GameRun>();
         Engine.Step();// GameRun.Start sets GameRun.Self (the rest of its Start needs the table parts)
         Desk.Players[0].SiteId = 1;
         server.Send("4 1 b:0 b:20");
@@ -130,7 +129,7 @@ public class NetworkTests : IDisposable
     {
         Desk.Players[0].SiteId = 1;
         GameMsg msg = new GameObject("Game").AddComponent<GameMsg>();
-        MessageLogic.SendMsg_3_1((byte)2, 0, 0);
+        MessageLogic.SendMsg_3_1(2, 0, 0);
         msg.SendMsg_4_21(PaiOper.OPER_CHUPAI, 25, 0);
         Assert.NotNull(server.WaitFor(l => l == "3-1 b:2 i:0 i:0"));
         Assert.NotNull(server.WaitFor(l => l == "4-21 b:1 b:" + (byte)PaiOper.OPER_CHUPAI + " b:25 b:0"));

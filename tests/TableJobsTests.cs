@@ -7,7 +7,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// 牌桌的工作 T1-T18, 都从 example 的场景走: 服务器发的消息, 按钮, 点牌, 等待; 看客户端发了什么, 场景里显示了什么
+// 牌桌的工作, 都从 example 的场景走: 服务器发的消息, 按钮, 点牌, 等待; 看客户端发了什么, 场景里显示了什么
 [Collection("Engine")]
 public class TableJobsTests : IDisposable
 {
@@ -55,7 +55,7 @@ public class TableJobsTests : IDisposable
     static string Tiles(string arr) => string.Join(" ", Scene.Find(arr).GetComponentsInChildren<Majiang>().Select(m => m.PaiVal));
 
     [Fact]
-    public void T1_desk_events_show_the_main_operation_bar()
+    public void desk_events_show_the_main_operation_bar()
     {
         Setup(0);
         Cmd("server 3 2 b:1 b:1 i:10001 s:8888 s:created");
@@ -74,7 +74,7 @@ public class TableJobsTests : IDisposable
     }
 
     [Fact]
-    public void T2_start_leave_and_back_to_the_hall_refused_in_a_game()
+    public void start_leave_and_back_to_the_hall_refused_in_a_game()
     {
         Setup(0);
         Cmd("server 3 2 b:4 b:0 i:0 s:x s:begin", "send uiMainOper sm_Begin_Click");
@@ -93,7 +93,7 @@ public class TableJobsTests : IDisposable
     }
 
     [Fact]
-    public void T3_deal_begin_view_dice_hands_laizi_and_base_stake()
+    public void deal_begin_view_dice_hands_laizi_and_base_stake()
     {
         Setup(1);
         Cmd("wait 2");
@@ -115,7 +115,7 @@ public class TableJobsTests : IDisposable
     }
 
     [Fact]
-    public void T3_the_round_starts_also_when_the_opponent_deals()
+    public void the_round_starts_also_when_the_opponent_deals()
     {
         Setup(0);
         Cmd("server 3 2 b:4 b:0 i:0 s:x s:begin", "send uiMainOper sm_Begin_Click", "server 4 12 i:2 b:1",
@@ -125,7 +125,7 @@ public class TableJobsTests : IDisposable
     }
 
     [Fact]
-    public void T4_flowers_are_replaced_one_by_one()
+    public void flowers_are_replaced_one_by_one()
     {
         Setup(2, Hand.Replace("b:5", "b:46"));
         Cmd("server 4 13 b:0 b:0 b:0");
@@ -137,7 +137,7 @@ public class TableJobsTests : IDisposable
     }
 
     [Fact]
-    public void T5_a_draw_shows_the_self_draw_buttons_and_the_countdown()
+    public void a_draw_shows_the_self_draw_buttons_and_the_countdown()
     {
         Setup();
         Cmd(Round);
@@ -147,7 +147,7 @@ public class TableJobsTests : IDisposable
     }
 
     [Fact]
-    public void T6_clicking_a_tile_discards_it_only_in_turn_and_hover_marks_equal_tiles()
+    public void clicking_a_tile_discards_it_only_in_turn_and_hover_marks_equal_tiles()
     {
         Setup();
         Cmd("send HandsPai0/mj2 OnClick", "server 4 20 b:0 i:0 b:0 i:83", "send HandsPai0/mj5 OnClick");
@@ -163,7 +163,7 @@ public class TableJobsTests : IDisposable
     }
 
     [Fact]
-    public void T7_an_opponent_discard_offers_chi_peng_or_passes()
+    public void an_opponent_discard_offers_chi_peng_or_passes()
     {
         Setup();
         Cmd(Round.Take(6).ToArray());
@@ -175,7 +175,7 @@ public class TableJobsTests : IDisposable
     }
 
     [Fact]
-    public void T8_chi_from_the_selection_row_and_melds_of_both_players()
+    public void chi_from_the_selection_row_and_melds_of_both_players()
     {
         Setup();
         Cmd(Round.Take(6).ToArray());
@@ -194,7 +194,7 @@ public class TableJobsTests : IDisposable
     }
 
     [Fact]
-    public void T9_ting_choosing_the_tile_then_automatic_play()
+    public void ting_choosing_the_tile_then_automatic_play()
     {
         Setup();
         Cmd(Round);
@@ -214,7 +214,7 @@ public class TableJobsTests : IDisposable
     }
 
     [Fact]
-    public void T10_hu_asks_the_server_shows_fan_and_coins_then_the_hu_frame()
+    public void hu_asks_the_server_shows_fan_and_coins_then_the_hu_frame()
     {
         Setup();
         Cmd("server 4 20 b:0 i:0 b:0 i:83", "send HandsPai0/mj5 OnClick", "server 4 21 b:0 b:2 b:5 b:0", "server 4 20 b:1 i:0 b:3 i:82",
@@ -233,7 +233,7 @@ public class TableJobsTests : IDisposable
     }
 
     [Fact]
-    public void T10_a_hu_on_a_discard_of_a_tile_already_held_adds_it_to_the_hand()
+    public void a_hu_on_a_discard_of_a_tile_already_held_adds_it_to_the_hand()
     {
         Setup();
         Cmd(Round.Take(6).ToArray());
@@ -242,7 +242,7 @@ public class TableJobsTests : IDisposable
     }
 
     [Fact]
-    public void T11_jiabei_frame_uses_cards_or_opens_the_shop_and_shows_the_multiple()
+    public void jiabei_frame_uses_cards_or_opens_the_shop_and_shows_the_multiple()
     {
         Setup(1, Hand, 1);
         Cmd("wait 2");
@@ -259,7 +259,7 @@ public class TableJobsTests : IDisposable
     }
 
     [Fact]
-    public void T12_settlement_reveal_items_busted_pay_frame_continue_and_zhanji()
+    public void settlement_reveal_items_busted_pay_frame_continue_and_zhanji()
     {
         Setup();
         Cmd("server 4 49 b:2 b:0 b:14 b:1 b:2 b:2 b:1 b:5 b:1 b:21 b:1 b:22 b:1 b:23 b:1 b:24 b:1 b:25 b:1 b:26 b:1 b:27 b:2 b:28 b:1 b:29 b:1 " +
@@ -279,7 +279,7 @@ public class TableJobsTests : IDisposable
     }
 
     [Fact]
-    public void T13_reconnect_rebuilds_the_table()
+    public void reconnect_rebuilds_the_table()
     {
         Setup(0);
         Cmd("server 3 2 b:2 b:0 i:0 s:x s:reconnect", "server 4 60 b:2 b:13 b:13 b:1 b:2 b:2 b:1 b:21 b:1 b:22 b:1 b:23 b:1 b:24 b:1 b:25 b:1 b:26 b:1 " +
@@ -295,7 +295,7 @@ public class TableJobsTests : IDisposable
     }
 
     [Fact]
-    public void T14_countdowns_close_jiabei_discard_pass_then_auto()
+    public void countdowns_close_jiabei_discard_pass_then_auto()
     {
         Setup(1);
         Cmd("wait 2");
@@ -310,7 +310,7 @@ public class TableJobsTests : IDisposable
     }
 
     [Fact]
-    public void T15_gifts_fly_between_players_and_a_horn_card_sets_the_doubling()
+    public void gifts_fly_between_players_and_a_horn_card_sets_the_doubling()
     {
         Setup(1);
         Cmd("server 2 75 i:3 i:2 i:1 i:10001 i:10001 i:0 i:0 s:", "wait 7");
@@ -327,7 +327,7 @@ public class TableJobsTests : IDisposable
     }
 
     [Fact]
-    public void T16_function_bar_menu_3d_screenshot_quick_charge_and_clock()
+    public void function_bar_menu_3d_screenshot_quick_charge_and_clock()
     {
         Setup(0);
         var menu = Scene.Find("uiBtnFunction/transOther").transform;
@@ -347,7 +347,7 @@ public class TableJobsTests : IDisposable
     }
 
     [Fact]
-    public void T17_horn_messages_scroll_one_after_another()
+    public void horn_messages_scroll_one_after_another()
     {
         Setup(0);
         Cmd("server 1 4 s:first news", "server 1 4 s:second news");
@@ -361,7 +361,7 @@ public class TableJobsTests : IDisposable
     }
 
     [Fact]
-    public void T18_operation_effects_discard_mark_score_float_and_drawn_game()
+    public void operation_effects_discard_mark_score_float_and_drawn_game()
     {
         Setup();
         Cmd("server 4 20 b:0 i:0 b:0 i:83", "send HandsPai0/mj5 OnClick", "wait 1");

@@ -54,7 +54,7 @@ public class TablePartsTests
     static void Set(object o, string field, object value) =>
         typeof(PaiArr).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, value);
 
-    static List<byte> B(params int[] v) => v.Select(x => (byte)x).ToList();
+    static List<byte> Bytes(params int[] v) => v.Select(x => (byte)x).ToList();
 
     // My visible hand tiles, left to right.
     Majiang[] MyTiles() => hands.GetComponentsInChildren<Majiang>().Where(m => m.transform.parent.name == "HandsPai0").ToArray();
@@ -70,7 +70,7 @@ public class TablePartsTests
     [Fact]
     public void HandIsDealtSortedAndDiscardedFrom()
     {
-        hands.SetPlayerHandsPai(0, B(29, 1, 21, 22, 23, 25, 25, 7, 3, 24, 26, 27, 28));
+        hands.SetPlayerHandsPai(0, Bytes(29, 1, 21, 22, 23, 25, 25, 7, 3, 24, 26, 27, 28));
         hands.Fapai(0, 1, 4);
         hands.Fapai(0, 5, 4);
         Assert.False(hands.CanChupai);          // 8 tiles in hand but the deal is not over
@@ -80,9 +80,9 @@ public class TablePartsTests
         Assert.False(hands.CanChupai);          // 13 tiles: not my turn
         hands.Qipai(0, PaiOper.OPER_NULL, 5);
         Assert.True(hands.CanChupai);
-        Assert.Equal(B(29, 1, 21, 22, 23, 25, 25, 7, 3, 24, 26, 27, 28, 5), MyTiles().Select(m => m.PaiVal).ToList());
+        Assert.Equal(Bytes(29, 1, 21, 22, 23, 25, 25, 7, 3, 24, 26, 27, 28, 5), MyTiles().Select(m => m.PaiVal).ToList());
         hands.SortHandsPai(0, false);
-        Assert.Equal(B(1, 3, 5, 7, 21, 22, 23, 24, 25, 25, 26, 27, 28, 29), MyTiles().Select(m => m.PaiVal).ToList());
+        Assert.Equal(Bytes(1, 3, 5, 7, 21, 22, 23, 24, 25, 25, 26, 27, 28, 29), MyTiles().Select(m => m.PaiVal).ToList());
 
         var tile = MyTiles()[0];
         tile.gameObject.SendMessage("OnHover", true);
@@ -108,14 +108,14 @@ public class TablePartsTests
     [InlineData(PaiOper.OPER_PENG, 25, 25, new[] { 25, 25, 25 }, new[] { 1, 2, 3, 4, 5, 6, 7, 21, 22, 23, 27 })]
     public void MeldIsTakenOutOfTheHand(PaiOper oper, int pai, int discard, int[] meld, int[] left)
     {
-        Deal(B(1, 2, 3, 4, 5, 6, 7, 21, 22, 23, 25, 25, 27));
+        Deal(Bytes(1, 2, 3, 4, 5, 6, 7, 21, 22, 23, 25, 25, 27));
         dachu.Chupai(1, (byte)discard);
         hands.HideOperPai(0, oper, (byte)pai);
         cpg.ShowOper(0, oper, (byte)pai);
         dachu.Hide();
         hands.SortHandsPai(0, false);
-        Assert.Equal(B(left), hands.GetPlayerPai(0).Take(11));
-        Assert.Equal(B(meld), cpg.GetPlayerPai(0).Take(3));
+        Assert.Equal(Bytes(left), hands.GetPlayerPai(0).Take(11));
+        Assert.Equal(Bytes(meld), cpg.GetPlayerPai(0).Take(3));
         Assert.True(hands.CanChupai);            // after chi or peng I discard
         Assert.Null(PaiArr.CurrDachuPai);        // the discard left the pool
         Assert.Equal(new byte[16], cpg.GetPlayerPai(1));
@@ -127,7 +127,7 @@ public class TablePartsTests
         cpg.ShowOper(1, PaiOper.OPER_PENG, 25);
         cpg.ShowOper(1, PaiOper.OPER_CHI_L, 21);
         cpg.ShowOper(1, PaiOper.OPER_BGANG, 25);
-        Assert.Equal(B(25, 25, 25, 25, 21, 22, 23), cpg.GetPlayerPai(1).Take(7));
+        Assert.Equal(Bytes(25, 25, 25, 25, 21, 22, 23), cpg.GetPlayerPai(1).Take(7));
         Assert.Equal((byte)25, PaiArr.CurrDachuPai.PaiVal);
         Assert.Equal((byte)1, PaiArr.CurrDachuPai.Owner);
     }
@@ -135,12 +135,12 @@ public class TablePartsTests
     [Fact]
     public void TingLocksTheTilesThatCannotBeDiscarded()
     {
-        Deal(B(1, 1, 2, 2, 3, 3, 4, 4, 5, 5, 6, 6, 7));
+        Deal(Bytes(1, 1, 2, 2, 3, 3, 4, 4, 5, 5, 6, 6, 7));
         hands.Qipai(0, PaiOper.OPER_NULL, 21);
-        var ting = new PlayerOper(0, PaiOper.OPER_TING, 0) { tingPaiDic = new Dictionary<byte, List<byte>> { { 21, B(7) }, { 7, B(21) } } };
+        var ting = new PlayerOper(0, PaiOper.OPER_TING, 0) { tingPaiDic = new Dictionary<byte, List<byte>> { { 21, Bytes(7) }, { 7, Bytes(21) } } };
         hands.LockOperPai(ting);
         foreach (var m in MyTiles()) m.gameObject.SendMessage("OnClick");
-        Assert.Equal(B(7, 21), events.Select(e => e.pai.PaiVal).ToList());
+        Assert.Equal(Bytes(7, 21), events.Select(e => e.pai.PaiVal).ToList());
 
         events.Clear();
         PaiArr.UnLockColor();
@@ -151,13 +151,13 @@ public class TablePartsTests
     [Fact]
     public void PlayerPaiIsPaddedForTheSettlementSlots()
     {
-        Deal(B(1, 2, 3, 4, 5, 6, 7, 21, 22, 23, 25, 25, 27));
+        Deal(Bytes(1, 2, 3, 4, 5, 6, 7, 21, 22, 23, 25, 25, 27));
         buhua.ShowOper(0, PaiOper.OPER_BUHUA, 46);
         buhua.ShowOper(0, PaiOper.OPER_LAIZIG, 22);
         cpg.ShowOper(0, PaiOper.OPER_AGANG, 29);
-        Assert.Equal(B(1, 2, 3, 4, 5, 6, 7, 21, 22, 23, 25, 25, 27, 0), hands.GetPlayerPai(0));
-        Assert.Equal(B(29, 29, 29, 29).Concat(new byte[12]), cpg.GetPlayerPai(0));
-        Assert.Equal(B(46, 22).Concat(new byte[14]), buhua.GetPlayerPai(0));
+        Assert.Equal(Bytes(1, 2, 3, 4, 5, 6, 7, 21, 22, 23, 25, 25, 27, 0), hands.GetPlayerPai(0));
+        Assert.Equal(Bytes(29, 29, 29, 29).Concat(new byte[12]), cpg.GetPlayerPai(0));
+        Assert.Equal(Bytes(46, 22).Concat(new byte[14]), buhua.GetPlayerPai(0));
         Assert.Equal(2, buhua.GetPlayerPai(0).Count(b => b > 0));
     }
 
