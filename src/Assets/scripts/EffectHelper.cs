@@ -19,8 +19,7 @@ public class EffectHelper : MonoBehaviour
     }
     for(int idx = 0 ; idx < 11;idx++)
     {
-      var list = new List<GameObject>();
-      dicAlleff.Add((EffectNameIndex)idx, list);
+      dicAlleff.Add((EffectNameIndex)idx, new List<GameObject>());
     }
   }
   public void ShowOperEffect(byte playerIndex, PaiOper oper)
@@ -102,8 +101,7 @@ public class EffectHelper : MonoBehaviour
     if(time > 0f){
       var go = GetEffect(eff);
       if(go != null){
-        Transform tl = go.transform;
-        tl.position = trans.position;
+        go.transform.position = trans.position;
         go.SetActive(true);
         StartCoroutine(laterHide(go, time));
       }

@@ -62,8 +62,7 @@ public class uiHuPai : MonoBehaviour
             }
             if (ret.daigen > 0)
             {
-                float dd = Mathf.Pow(2, ret.daigen);
-                txtHufan[1].text = "x" + dd.ToString();
+                txtHufan[1].text = "x" + Mathf.Pow(2, ret.daigen).ToString();
                 txtHufan[1].enabled = true;
                 txtHuname[1].enabled = true;
             }
@@ -234,8 +233,7 @@ public class uiHuPai : MonoBehaviour
                             time = maxNumTime;
                         }
                     }
-                    long showNum = long.Parse(numStr);
-                    lable.text = lable_bstr + showNum.ToString();
+                    lable.text = lable_bstr + long.Parse(numStr).ToString();
                 }
                 yield return 2;
 

@@ -99,7 +99,7 @@ public class uiMainOper : MonoBehaviour
                     haveClickJixu = false;
                     if (Desk.DeskType == 0 || Desk.Owner != Desk.Players[0].Uid)
                     {
-                        uiDaojishi.Self.ShowOper((byte)(3), 10);
+                        uiDaojishi.Self.ShowOper(3, 10);
                     }
                 }
                 else if (type == 3)
@@ -161,7 +161,7 @@ public class uiMainOper : MonoBehaviour
         private void OnLeaveDesk()
         {
             uiGameBegin.Self.ShowReady();
-            MessageLogic.SendMsg_3_1((byte)1, 0, 0);
+            MessageLogic.SendMsg_3_1(1, 0, 0);
         }
         /// <summary>
         /// 开始按钮
@@ -175,7 +175,7 @@ public class uiMainOper : MonoBehaviour
                 if (Desk.Players[0].State == (byte)GameSate.Be)
                 {
                     uiGameBegin.Self.ShowReady();
-                    MessageLogic.SendMsg_3_1((byte)1, 0, 0);
+                    MessageLogic.SendMsg_3_1(1, 0, 0);
                 }
                 else if (Desk.Players[0].State != (byte)GameSate.Ready)
                 {
@@ -186,8 +186,8 @@ public class uiMainOper : MonoBehaviour
                     }
                     else
                     {
-                        MessageLogic.SendMsg_3_1((byte)2, 0, 0);
-                        MessageLogic.SendMsg_2_11((byte)2, Room.currRoomInfo.roomIndex, 0, (byte)0, (byte)0, 0);
+                        MessageLogic.SendMsg_3_1(2, 0, 0);
+                        MessageLogic.SendMsg_2_11(2, Room.currRoomInfo.roomIndex, 0, 0, 0, 0);
                         if (MessageLogic.IsInGameing)
                         {
                             UIManage.Self.GetFrm<UIFrmGirlTips>().Show(2, ConstString.Constring.strNoLeave, 1);
@@ -214,7 +214,7 @@ public class uiMainOper : MonoBehaviour
                 uiGameBegin.Self.ShowReady();
                 if (Desk.Players[0].State == (byte)GameSate.Be)//第二局不用在点为继续，服务自己于下一局自动开始
                 {
-                    MessageLogic.SendMsg_3_1((byte)1, 0, 0);
+                    MessageLogic.SendMsg_3_1(1, 0, 0);
                 }
                 else if (Desk.Players[0].State != (byte)GameSate.Ready)
                 {
@@ -235,19 +235,19 @@ public class uiMainOper : MonoBehaviour
                 uiGameBegin.Self.ShowReady();
                 if (Desk.Players[0].State != (byte)GameSate.Be)
                 {
-                    MessageLogic.SendMsg_3_1((byte)2, 0, 0);
+                    MessageLogic.SendMsg_3_1(2, 0, 0);
                     if (Desk.DeskType == 0)
                     {
-                        MessageLogic.SendMsg_3_1((byte)1, 0, 0);
+                        MessageLogic.SendMsg_3_1(1, 0, 0);
                     }
                     else
                     {
-                        MessageLogic.SendMsg_2_11((byte)2, Room.currRoomInfo.roomIndex, 0, (byte)0, (byte)0, 0);
+                        MessageLogic.SendMsg_2_11(2, Room.currRoomInfo.roomIndex, 0, 0, 0, 0);
                     }
                 }
                 else if(Desk.Players[0].State==(byte)GameSate.Be)
                 {
-                    MessageLogic.SendMsg_3_1((byte)1, 0, 0);
+                    MessageLogic.SendMsg_3_1(1, 0, 0);
                 }
             }
             Hide();

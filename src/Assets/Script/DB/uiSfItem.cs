@@ -271,8 +271,7 @@ public class uiSfItem : MonoBehaviour {
                             time = maxNumTime;
                         }
                     }
-                    long showNum = long.Parse(numStr);
-                    lable.text = lable_bstr + showNum.ToString();
+                    lable.text = lable_bstr + long.Parse(numStr).ToString();
                 }
                 yield return 2;
 

@@ -15,18 +15,18 @@ public class uiUserEff : MonoBehaviour{
             int endIndex=2;
             bool isFrame = true;
             Hide();
-            if (itemid == 5)
+            if (itemid == (int)GameConfig.SendGiftType.TYPE_JF)
             {
                 index = 0;
                 endIndex = 2;
                 isFrame = false;
             }
-            else if (itemid == 6)
+            else if (itemid == (int)GameConfig.SendGiftType.TYPE_COIN)
             {
                 index = 1;
                 endIndex = 3;
             }            
-            else if(itemid==4)//大喜滴
+            else if(itemid==(int)GameConfig.SendGiftType.TYPE_HUA)//大喜滴
             {
                 index = 4;
                 endIndex = 5;

@@ -151,10 +151,10 @@ public class uiBtnFunction : MonoBehaviour
         {
             Hide();
 
-            if (Desk.Players[0].State == 0)
+            if (Desk.Players[0].State == (byte)GameSate.Be)
             {
                 UIManage.Self.LeaveGame();
-            }else if (Desk.Players[0].State != 20)
+            }else if (Desk.Players[0].State != (byte)GameSate.Ready)
             {
                 UIManage.Self.LeaveGame();
             }else
@@ -186,11 +186,11 @@ public class uiBtnFunction : MonoBehaviour
         flg3dAni = !flg3dAni;
         if (flg3dAni)
         {
-            TweenColor.Begin(lb3dAni, 0.1f, new Color32((byte)255, (byte)255, (byte)255, (byte)255));
+            TweenColor.Begin(lb3dAni, 0.1f, new Color32(255, 255, 255, 255));
         }
         else
         {
-            TweenColor.Begin(lb3dAni, 0.1f, new Color32((byte)255, (byte)253, (byte)98, (byte)255));
+            TweenColor.Begin(lb3dAni, 0.1f, new Color32(255, 253, 98, 255));
         }
     }
 

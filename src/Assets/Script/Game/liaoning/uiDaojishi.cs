@@ -105,27 +105,27 @@ public class uiDaojishi : MonoBehaviour
             {
                 switch (currOperType)
                 {
-                    case 1:
+                    case (byte)GameDef.DAOJISHI_OPER.DAOJISHI_OPER_OPER:
                         uiGameOper.Self.DaojishiOver();
                         PaiArr.ReColor();
                         break;
-                    case 2:
+                    case (byte)GameDef.DAOJISHI_OPER.DAOJISHI_OPER_CHU:
                         GameRun.Self.DaojishiOver();
                         PaiArr.ReColor();
                         break;
                     case 3:
-                        if (Desk.Players[0].State != 0)
+                        if (Desk.Players[0].State != (byte)GameSate.Be)
                         {
                             if (Desk.DeskType == 0)
                             {
-                                MessageLogic.SendMsg_3_1((byte)2, 0, 0);
+                                MessageLogic.SendMsg_3_1(2, 0, 0);
                             }
-                            else if (Desk.DeskType == 1 && Desk.Owner != Desk.Players[0].Uid)
+                            else if (Desk.DeskType == (byte)Desk_Type.RoukDesk && Desk.Owner != Desk.Players[0].Uid)
                             {
-                                MessageLogic.SendMsg_3_1((byte)2, 0, 0);
+                                MessageLogic.SendMsg_3_1(2, 0, 0);
                             }
                         }
-                        uiMainOper.Self.ShowGameOper(1);
+                        uiMainOper.Self.ShowGameOper((byte)GameDef.GAMEOPER.OPER_BEGIN);
                         break;
                     case 5:
                         uiGameBegin.Self.HideJiabei();

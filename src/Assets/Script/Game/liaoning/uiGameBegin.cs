@@ -105,7 +105,7 @@ public class uiGameBegin : MonoBehaviour
             }
             yield return new WaitForSeconds(0.2f);
         }
-        uiDaojishi.Self.ShowOper((byte)5, 5f, true);
+        uiDaojishi.Self.ShowOper(5, 5f, true);
     }
 
 

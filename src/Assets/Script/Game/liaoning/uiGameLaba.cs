@@ -23,8 +23,7 @@ public class uiGameLaba : MonoBehaviour
         txtmsg.text = string.Empty;
         backimg.enabled = false;
         state = 0;
-        TweenPosition tw = txtmsg.GetComponent<TweenPosition>();
-        tw.onFinished.Add(new EventDelegate(onfinish));
+        txtmsg.GetComponent<TweenPosition>().onFinished.Add(new EventDelegate(onfinish));
 
     }
 
