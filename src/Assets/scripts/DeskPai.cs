@@ -47,9 +47,8 @@ public class DeskPai : PaiArr
       {
         for (int row = 0; row < cnLayerNum; row++)
         {
-          int idx = cow * 2 + row;
-          GameObject go = Instantiate(prefPai) as GameObject;
-          Majiang mj = go.GetComponent<Majiang>();
+          int idx = cow * cnLayerNum + row;
+          Majiang mj = (Instantiate(prefPai) as GameObject).GetComponent<Majiang>();
           mj.SetParent(this.keyPoint[layer]);
           mj.LocalPos = allPaiPos[idx];
           mj.Visible = false;
@@ -57,8 +56,7 @@ public class DeskPai : PaiArr
         }
       }
     }
-    GameObject godelta = Instantiate(prefPai) as GameObject;
-    Laizipi = godelta.GetComponent<Majiang>();
+    Laizipi = (Instantiate(prefPai) as GameObject).GetComponent<Majiang>();
     Laizipi.SetParent(transform);
     Laizipi.Visible = false;
   }
@@ -69,7 +67,7 @@ public class DeskPai : PaiArr
     {
       for (int layer = 0; layer < cnLayerNum; layer++)
       {
-        int idx = cow * 2 + layer;
+        int idx = cow * cnLayerNum + layer;
         allPaiPos[idx] = xoffset * cow + yoffset * layer;
         allPaiPos[idx] += zoffset * UnityEngine.Random.Range(-1f, 1f)*0.03f;
       }
@@ -169,7 +167,7 @@ public class DeskPai : PaiArr
       minidx = saizi[1];
     int palyeridx = (zhuangIdx + saizie - 1) % 2;
     int pos = 17 - minidx;
-    int startidx = palyeridx * cnRowNum * 2 + pos * 2 + 1;
+    int startidx = palyeridx * cnRowNum * cnLayerNum + pos * cnLayerNum + 1;
     for (int i = startidx; i > -1; i--)
       PaiIndex.Add(i);
     for (int i = 72 - 1; i > startidx; i--)

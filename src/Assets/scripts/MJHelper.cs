@@ -83,11 +83,11 @@ public class MJHelper
 		AddPai(pai);
 		for (int i=0;i<operpai.Count;i++) {
 			if(opertype[i] != PaiOper.OPER_BGANG){
-				MyOper.Add(new PlayerOper((byte)0,opertype[i],operpai[i]));
+				MyOper.Add(new PlayerOper(0,opertype[i],operpai[i]));
 			}else{ //额外处理补杠
-				foreach(PlayerOper upr in MyOper){
-					if(upr.Oper == PaiOper.OPER_PENG && upr.Pai == operpai[i]){
-						upr.Oper = opertype[i];
+				foreach(PlayerOper op in MyOper){
+					if(op.Oper == PaiOper.OPER_PENG && op.Pai == operpai[i]){
+						op.Oper = opertype[i];
 						break;
 					}
 				}
@@ -103,26 +103,26 @@ public class MJHelper
 	
 	public List<byte> djhupai(List<byte> handpai,byte lastpai)
 	{
-		List<byte> DescOper = new List<byte>();
+		List<byte> hupai = new List<byte>();
 
 		sbyte[] tempStr = new sbyte[CNT_STRING_MAX_MAJIANG];
 		for (int i = 0; i < tempStr.Length; i++) {
 			tempStr[i] = 0;
 		}
 		
-		foreach (byte upr in handpai) {
-			tempStr[upr]++;
+		foreach (byte val in handpai) {
+			tempStr[val]++;
 		}
 		if(lastpai!=0) tempStr[lastpai]--;
 		
 		foreach(byte val in allmj){
 			if(tempStr[val]<4) {
 				tempStr[val]++;
-				if(jiahu(tempStr)>0) DescOper.Add(val);
+				if(jiahu(tempStr)>0) hupai.Add(val);
 				tempStr[val]--;
 			}
 		}
-		return DescOper;
+		return hupai;
 	}
 
 	private int jiahu(sbyte[] hands){
@@ -135,8 +135,8 @@ public class MJHelper
 		}
 		
 		if(totalcnt == MAX_HAND_CARD_MAJIANG){ // 牌数达到14张
-			foreach(byte upr in hands){
-				if(upr%2!=0) return check;
+			foreach(byte num in hands){
+				if(num%2!=0) return check;
 			}
 			check++;
 		}
@@ -145,8 +145,8 @@ public class MJHelper
 	
 	public void AddPai(List<byte> pai)
 	{
-		foreach (byte upr in pai) {
-			MyHandsPai [upr] ++;
+		foreach (byte val in pai) {
+			MyHandsPai [val] ++;
 		}
 	}
 	
@@ -257,9 +257,9 @@ public class MJHelper
 		case PaiOper.OPER_BGANG:
 			if(playerindex == 0){
 				if(MyHandsPai [pai] > 0) MyHandsPai [pai] -= 1;
-				foreach(PlayerOper upr in MyOper){
-					if(upr.Oper == PaiOper.OPER_PENG && upr.Pai == pai){
-						upr.Oper = oper;
+				foreach(PlayerOper op in MyOper){
+					if(op.Oper == PaiOper.OPER_PENG && op.Pai == pai){
+						op.Oper = oper;
 						break;
 					}
 				}
@@ -299,13 +299,13 @@ public class MJHelper
 	
 	private bool IsLaiziPizi(byte val){
 		if(CurrLaizi != null){
-			foreach(byte upr in CurrLaizi){
-				if(val == upr) return true;
+			foreach(byte laizi in CurrLaizi){
+				if(val == laizi) return true;
 			}
 		}
 		if(CurrGangpai != null){
-			foreach(byte upr in CurrGangpai){
-				if(val == upr) return true;
+			foreach(byte gang in CurrGangpai){
+				if(val == gang) return true;
 			}
 		}
 		return false;
@@ -374,24 +374,24 @@ public class MJHelper
 		Array.Copy (MyHandsPai, hand, CNT_STRING_MAX_MAJIANG);
 		
 		if (CurrLaizi != null) {
-				foreach (byte upr in CurrLaizi) {
-					hand [upr] = 0;
+				foreach (byte laizi in CurrLaizi) {
+					hand [laizi] = 0;
 				}
 		}
 		
 		if (CurrGangpai != null) {
-				foreach (byte upr in CurrGangpai) {
-					hand [upr] = 0;
+				foreach (byte gang in CurrGangpai) {
+					hand [gang] = 0;
 				}
 		}
 		
 		if (pai.Owner == 1 && temp > 7 && temp < (CNT_STRING_MAX_MAJIANG-11)) {
 			if (hand [temp - 2] > 0 && hand [temp - 1] > 0)
-				CurrOper.Add (new PlayerOper ((byte)0, PaiOper.OPER_CHI_R, (byte)(temp - 2)));
+				CurrOper.Add (new PlayerOper (0, PaiOper.OPER_CHI_R, (byte)(temp - 2)));
 			if (hand [temp - 1] > 0 && hand [temp + 1] > 0)
-				CurrOper.Add (new PlayerOper ((byte)0, PaiOper.OPER_CHI_M, (byte)(temp - 1)));
+				CurrOper.Add (new PlayerOper (0, PaiOper.OPER_CHI_M, (byte)(temp - 1)));
 			if (hand [temp + 1] > 0 && hand [temp + 2] > 0)
-				CurrOper.Add (new PlayerOper ((byte)0, PaiOper.OPER_CHI_L, (byte)(temp)));
+				CurrOper.Add (new PlayerOper (0, PaiOper.OPER_CHI_L, temp));
 		}
 	}
 	
@@ -402,7 +402,7 @@ public class MJHelper
 		}
 
 		if(MyHandsPai [temp] > 1){
-			CurrOper.Add (new PlayerOper ((byte)0, PaiOper.OPER_PENG, temp));
+			CurrOper.Add (new PlayerOper (0, PaiOper.OPER_PENG, temp));
 		}
 	}
 	
@@ -413,7 +413,7 @@ public class MJHelper
 		}
 
 		if(MyHandsPai [temp] > 2){
-			CurrOper.Add (new PlayerOper ((byte)0, PaiOper.OPER_MGANG, temp));
+			CurrOper.Add (new PlayerOper (0, PaiOper.OPER_MGANG, temp));
 		}
 	}
 	
@@ -422,20 +422,20 @@ public class MJHelper
 		Array.Copy (MyHandsPai, hand, CNT_STRING_MAX_MAJIANG);
 		
 		if (CurrLaizi != null) {
-			foreach (byte upr in CurrLaizi) {
-				hand [upr] = 0;
+			foreach (byte laizi in CurrLaizi) {
+				hand [laizi] = 0;
 			}
 		}
 		
 		if (CurrGangpai != null) {
-			foreach (byte upr in CurrGangpai) {
-				hand [upr] = 0;
+			foreach (byte gang in CurrGangpai) {
+				hand [gang] = 0;
 			}
 		}
 
 		for (int i=1; i<CNT_STRING_MAX_MAJIANG; i++) {
 			if(hand [i] == 4 && getPaiHuase((byte)i) != queHuase){
-				CurrOper.Add (new PlayerOper ((byte)0, PaiOper.OPER_AGANG, (byte)i));
+				CurrOper.Add (new PlayerOper (0, PaiOper.OPER_AGANG, (byte)i));
 			}
 		}
 	}
@@ -463,19 +463,19 @@ public class MJHelper
 	
 	private void checkBugang(byte val){
 
-		foreach (PlayerOper upr in MyOper) {
-			if (upr.Oper == PaiOper.OPER_PENG) {
-				if (MyHandsPai[upr.Pai] > 0)
-					CurrOper.Add (new PlayerOper ((byte)0, PaiOper.OPER_BGANG, upr.Pai));
+		foreach (PlayerOper op in MyOper) {
+			if (op.Oper == PaiOper.OPER_PENG) {
+				if (MyHandsPai[op.Pai] > 0)
+					CurrOper.Add (new PlayerOper (0, PaiOper.OPER_BGANG, op.Pai));
 			}
 		}
 	}
 	
 	private void checkLzgang(){
 		if (CurrLaizi != null) {
-			foreach (byte upr in CurrLaizi) {
-				if (MyHandsPai[upr] > 0) {
-					CurrOper.Add (new PlayerOper ((byte)0, PaiOper.OPER_LAIZIG, upr));
+			foreach (byte laizi in CurrLaizi) {
+				if (MyHandsPai[laizi] > 0) {
+					CurrOper.Add (new PlayerOper (0, PaiOper.OPER_LAIZIG, laizi));
 					return;
 				}
 			}
@@ -484,9 +484,9 @@ public class MJHelper
 	
 	private void checkPzgang(){
 		if (CurrGangpai != null) {
-			foreach (byte upr in CurrGangpai) {
-				if (MyHandsPai[upr] > 0) {
-					CurrOper.Add (new PlayerOper ((byte)0, PaiOper.OPER_PIZI, upr));
+			foreach (byte gang in CurrGangpai) {
+				if (MyHandsPai[gang] > 0) {
+					CurrOper.Add (new PlayerOper (0, PaiOper.OPER_PIZI, gang));
 					return;
 				}
 			}
@@ -524,8 +524,8 @@ public class MJHelper
 			if (MyOper.Count > 0) {
 				return;
 			}
-			foreach (sbyte upr in hands) { // check qi xiao dui
-				if (upr % 2 != 0)
+			foreach (sbyte num in hands) { // check qi xiao dui
+				if (num % 2 != 0)
 					return;
 			}
 			flg = true;
@@ -534,7 +534,7 @@ public class MJHelper
 		if (flg) {
 			flgAskingServerHu = true;
 			GameMsg.Self.SendMsg_4_22();
-			CurrOper.Add (new PlayerOper ((byte)0, PaiOper.OPER_HU, val));
+			CurrOper.Add (new PlayerOper (0, PaiOper.OPER_HU, val));
 		}
 	}
 
@@ -553,8 +553,7 @@ public class MJHelper
 				GameRun.Self.currDeskData.LastHuFanShu = huinfo.zongfanshu;
 		}
 		if (isHu) {
-			int index = CurrOper.Count - 1;
-			for (int i = index; i > -1; i--) {
+			for (int i = CurrOper.Count - 1; i > -1; i--) {
 				if (CurrOper [i].Oper == PaiOper.OPER_HU) {
 					CurrOper.RemoveAt (i);
 				}
@@ -579,13 +578,13 @@ public class MJHelper
 		Array.Copy (tempStr, tempStr2, CNT_STRING_MAX_MAJIANG);
 		tempStr2 [val]--;
 		
-		foreach(byte upr in allmj){
-			if(tempStr2[upr]<4){
-				tempStr2[upr]++;
+		foreach(byte pai in allmj){
+			if(tempStr2[pai]<4){
+				tempStr2[pai]++;
 				if(jiahu(tempStr2)>0){
-					hupai.Add(upr);
+					hupai.Add(pai);
 				}
-				tempStr2[upr]--;
+				tempStr2[pai]--;
 			}
 		}
 		return hupai;
@@ -643,7 +642,7 @@ public class MJHelper
 		if (begin > end)
 						return true;
 
-		AAAString [begin] -= 3;
+		AAAString [begin] -= AAA_MAJIANG;
 		if (AAAString [begin] < 0) {
 			AAAString [ANYTHING_MAJIANG] += AAAString [begin];
 		}
@@ -738,16 +737,16 @@ public class MJHelper
 	
 	private bool Is258Jiang(byte val)
 	{
-		MajiangVal upr = (MajiangVal)val;
-		if (upr == MajiangVal.ERTIAO_MAJIANG
-		    || upr == MajiangVal.WUTIAO_MAJIANG
-		    || upr == MajiangVal.BATIAO_MAJIANG
-		    || upr == MajiangVal.ERTONG_MAJIANG
-		    || upr == MajiangVal.WUTONG_MAJIANG
-		    || upr == MajiangVal.BATONG_MAJIANG
-		    || upr == MajiangVal.ERWAN_MAJIANG
-		    || upr == MajiangVal.WUWAN_MAJIANG
-		    || upr == MajiangVal.BAWAN_MAJIANG)
+		MajiangVal mjVal = (MajiangVal)val;
+		if (mjVal == MajiangVal.ERTIAO_MAJIANG
+		    || mjVal == MajiangVal.WUTIAO_MAJIANG
+		    || mjVal == MajiangVal.BATIAO_MAJIANG
+		    || mjVal == MajiangVal.ERTONG_MAJIANG
+		    || mjVal == MajiangVal.WUTONG_MAJIANG
+		    || mjVal == MajiangVal.BATONG_MAJIANG
+		    || mjVal == MajiangVal.ERWAN_MAJIANG
+		    || mjVal == MajiangVal.WUWAN_MAJIANG
+		    || mjVal == MajiangVal.BAWAN_MAJIANG)
 			return true;
 		else
 			return false;
@@ -760,13 +759,13 @@ public class MJHelper
 		Array.Copy (handpai, tempStr2, CNT_STRING_MAX_MAJIANG);
 		tempStr2 [Tinpai]--;
 		
-		foreach(byte upr in allmj){
-			if(tempStr2[upr]<4){
-				tempStr2[upr]++;
+		foreach(byte pai in allmj){
+			if(tempStr2[pai]<4){
+				tempStr2[pai]++;
 				if(jiahu(tempStr2)>0){
-					hupai.Add(upr);
+					hupai.Add(pai);
 				}
-				tempStr2[upr]--;
+				tempStr2[pai]--;
 			}
 		}
 	}
@@ -786,15 +785,15 @@ public class MJHelper
 
 		bool[] fanGui = {true,true};
 		bool[] f258 = {true,true};
-		foreach (PlayerOper upr in MyOper) {
-			if(upr.Oper == PaiOper.OPER_CHI_L ||
-			   upr.Oper == PaiOper.OPER_CHI_M ||
-			   upr.Oper == PaiOper.OPER_CHI_R)
+		foreach (PlayerOper op in MyOper) {
+			if(op.Oper == PaiOper.OPER_CHI_L ||
+			   op.Oper == PaiOper.OPER_CHI_M ||
+			   op.Oper == PaiOper.OPER_CHI_R)
 			{
 				return 0;
 			}
-			if(upr.Pai > 7) fanGui[0] = false;
-			if(!Is258Jiang(upr.Pai)) f258[0] = false;
+			if(op.Pai > 7) fanGui[0] = false;
+			if(!Is258Jiang(op.Pai)) f258[0] = false;
 		}
 
 		for (byte i = 1; i < ANYTHING_MAJIANG; i++) {
@@ -894,13 +893,13 @@ public class MJHelper
 		}
 
 		if (ret.Keys.Count > 0) {
-			PlayerOper upr = new PlayerOper ((byte)0, PaiOper.OPER_TING, val);
-			upr.tingPaiDic = ret;
-			foreach(KeyValuePair<byte,List<byte>> list in upr.tingPaiDic){
+			PlayerOper op = new PlayerOper (0, PaiOper.OPER_TING, val);
+			op.tingPaiDic = ret;
+			foreach(KeyValuePair<byte,List<byte>> list in op.tingPaiDic){
 				Debug.LogError(list.Key + " " + list.Value);
 			}
 			GameRun.Self.currDeskData.retHu = ret;
-			CurrOper.Add (upr);
+			CurrOper.Add (op);
 		}
 	}
 	
@@ -978,10 +977,9 @@ public class MJHelper
 		
 		if (hu7Dui (tempHand) == 1) {
 			Array.Copy (hands, tempHand2, CNT_STRING_MAX_MAJIANG);
-			List<byte> buf = getTing7Dui (tempHand2);
-			foreach (byte upr in buf) {
-				if (!ret.Contains (upr)) {
-					ret.Add (upr);
+			foreach (byte val in getTing7Dui (tempHand2)) {
+				if (!ret.Contains (val)) {
+					ret.Add (val);
 				}
 			}
 		}

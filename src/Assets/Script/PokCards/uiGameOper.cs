@@ -85,7 +85,6 @@ public class uiGameOper : MonoBehaviour
             paiNumArr[i] = tingTran.FindChild("num" + i).GetComponent <UILabel>();
         }
         Transform operTran = objBtnArr.transform;
-        Transform bTran = objBtnArr.transform;
         operBtnArr[0] = operTran.FindChild("btnChi");
         operBtnArr[1] = operTran.FindChild("btnPeng");
         operBtnArr[2] = operTran.FindChild("btnGang");
@@ -262,17 +261,17 @@ public class uiGameOper : MonoBehaviour
         sf.hands = GameRun.Self.playerHandsPai.GetPlayerPai(0);
         sf.cpg = GameRun.Self.playerCpgPai.GetPlayerPai(0);
 
-        int generNum = 0;
+        int buhuaNum = 0;
         foreach (byte b in sf.buhua)
         {
             if (b > 0)
             {
-                generNum++;
+                buhuaNum++;
             }
         }
-        if (generNum >= 8)
+        if (buhuaNum >= 8)
         {
-            generNum = 0;
+            buhuaNum = 0;
         }
         int lzCntHands = 0;
         foreach (byte b in sf.hands)
@@ -290,8 +289,8 @@ public class uiGameOper : MonoBehaviour
             }
         }
 
-        allfenshu += generNum;
-        heJfanshu = allfenshu * (int)Mathf.Pow(2.0f, (float)lzCntHands) * (int)Mathf.Pow(2.0f, (float)GameRun.Self.currDeskData.YiJiab);
+        allfenshu += buhuaNum;
+        heJfanshu = allfenshu * (int)Mathf.Pow(2.0f, lzCntHands) * (int)Mathf.Pow(2.0f, GameRun.Self.currDeskData.YiJiab);
         allwincoin = heJfanshu * GameRun.Self.currDeskData.DeskDijin;
     }
     /// <summary>
@@ -331,7 +330,6 @@ public class uiGameOper : MonoBehaviour
     {
         if (index == 0)
         {
-            string str0 = GameString.cnString.Sf_fan;
             string str1 = GetCoinNumStr(heJfanshu) + GameString.cnString.Sf_fan;
             string str2 = GetCoinNumStr(allwincoin) + GameString.cnString.Hu_Coin;
             lblArr[0].gameObject.SetActive(true);
@@ -340,8 +338,7 @@ public class uiGameOper : MonoBehaviour
             lblArr[1].text = str1;
             if (allwincoin> Desk.Players[1].GetCoin(Room.currRoomInfo.coinType))
             {
-                string dfds = GameString.cnString.DaFeiDS;
-                lblArr[0].text = dfds;
+                lblArr[0].text = GameString.cnString.DaFeiDS;
             }
             else
             {
@@ -350,7 +347,6 @@ public class uiGameOper : MonoBehaviour
         }
         else if (index == 1)
         {
-            string str0 = GameString.cnString.Sf_fan;
             string str1 = GetCoinNumStr(heJfanshu) + GameString.cnString.Sf_fan;
             string str2 = GetCoinNumStr(allwincoin) + GameString.cnString.Hu_Coin;
             string jb = GameString.cnString.Hu_jiabei;
@@ -362,8 +358,7 @@ public class uiGameOper : MonoBehaviour
             lblArr[4].text = jb;
             if (allwincoin > Desk.Players[1].GetCoin(Room.currRoomInfo.coinType))
             {
-                string dfds = GameString.cnString.DaFeiDS;
-                lblArr[0].text = dfds;
+                lblArr[0].text = GameString.cnString.DaFeiDS;
             }
             else
             {
@@ -387,16 +382,16 @@ public class uiGameOper : MonoBehaviour
         long accm = num;
         if (accm >= 100000000)
         {
-            long user = accm / 100000000;
+            long whole = accm / 100000000;
             long dec = accm % 100000000 / 1000000;
-            str = user + "." + dec.ToString("00") + ConstString.coinScale[8];
+            str = whole + "." + dec.ToString("00") + ConstString.coinScale[8];
             return str;
         }
         else if (accm >= 10000)
         {
-            long user = accm / 10000;
+            long whole = accm / 10000;
             long dec = accm % 10000 / 100;
-            str = user + "." + dec.ToString("00") + ConstString.coinScale[4];
+            str = whole + "." + dec.ToString("00") + ConstString.coinScale[4];
             return str;
         }
         else if (accm > 0)
@@ -745,7 +740,6 @@ public class uiGameOper : MonoBehaviour
    
     public void sm_bei_click()
     {
-        int idx = 0;
         List<PlayerOper> ret = GameRun.Self.mjHelper.CurrOper;
         if (ret.Count > 0)
         {
@@ -762,8 +756,7 @@ public class uiGameOper : MonoBehaviour
         }
 
         Hide();
-        idx = ret.Count - 1;
-        ret.RemoveAt(idx);
+        ret.RemoveAt(ret.Count - 1);
 
         if (ret.Count == 0)
         {
@@ -806,8 +799,7 @@ public class uiGameOper : MonoBehaviour
             GameRun.Self.TingpaiClick = false;
             GameRun.Self.playerHandsPai.tingpai(0, false);
             List<PlayerOper> ret = GameRun.Self.mjHelper.CurrOper;
-            int idx = ret.Count - 1;
-            ret.RemoveAt(idx);
+            ret.RemoveAt(ret.Count - 1);
 
             if (ret.Count == 0)
             {
@@ -913,7 +905,6 @@ public class uiGameOper : MonoBehaviour
 
     public void sm_Ting_MouseClick()
     {
-        int idx=0;
         if (GameRun.Self.CanChupai)
         {
             List<PlayerOper> ret = GameRun.Self.mjHelper.CurrOper;
@@ -921,7 +912,6 @@ public class uiGameOper : MonoBehaviour
             {
                 if (v.Oper == PaiOper.OPER_TING)
                 {
-                    idx++;
                     GameRun.Self.TingpaiClick = true;
                     GameRun.Self.ActiveOperPai(v);
                     break;
