@@ -316,7 +316,7 @@ public class GameRun : MonoBehaviour
 		{
 			if (Desk.DeskType == (byte)GameDef.DESKTYPE.FRIEND)
 			{
-				if (p.PlayerIndex != (byte)0)
+				if (p.PlayerIndex != 0)
 				{
 					uiUserinfo.Self.HideUser(p.PlayerIndex);
 				}
@@ -349,7 +349,7 @@ public class GameRun : MonoBehaviour
 				GameMsg.Self.SendMsg_4_1(true);
 			}
 			
-			if (Desk.DeskType == (byte)0)
+			if (Desk.DeskType == 0)
 			{
                 uiMainOper.Self.Hide();
 			}
@@ -460,7 +460,7 @@ public class GameRun : MonoBehaviour
 		uiGameOper.Self.Hide();
         currDeskData.YiJiab = 0;
 		uiLaizi.Self.Init();
-		if (Desk.DeskType == (byte)0)
+		if (Desk.DeskType == 0)
 		{
             if (Desk.Players[0].Deskid <= 0)
             {
@@ -541,7 +541,7 @@ public class GameRun : MonoBehaviour
 				GameMsg.Self.SendMsg_4_13((byte)BuhuaArg.NOTIFY, pai1);
 			}
 		}
-		if(opt == (byte)1)//通知大厅补花
+		if(opt == 1)//通知大厅补花
 		{
 			G_Oper(playerIndex, PaiOper.OPER_BUHUA, pai, 0);
 		}
@@ -598,7 +598,7 @@ public class GameRun : MonoBehaviour
 			mjHelper.AddPai(oper, pai);
 		}
 		
-		if(pai == (byte)0)
+		if(pai == 0)
 		{
             
 			playerDeskPai.Hide();
@@ -984,7 +984,7 @@ public class GameRun : MonoBehaviour
             currDeskData.retHu[currDeskData.TingHuVal] = Hupai[0];
         }
 		byte dctask = 100;
-		if(waitfor > (byte)1)
+		if(waitfor > 1)
 		{
 			dctask = siteidxs[dachuArr[dachuArr.Count-1][1]];	//最后一次出牌的siteid
 		}	
@@ -1159,7 +1159,7 @@ public class GameRun : MonoBehaviour
 		playerDeskPai.Fapai(0);
 		playerDeskPai.Fapai(3);
 		
-		playerHandsPai.Fapai(zhuangIdx, (int)13);
+		playerHandsPai.Fapai(zhuangIdx, 13);
 		playerHandsPai.Fapai(zhuangIdx, 0);
 		zhuangIdx = (byte)((zhuangIdx + 1) % 2);
 		yield return new WaitForSeconds(aniDeltaTime);
@@ -1167,7 +1167,7 @@ public class GameRun : MonoBehaviour
 		for(int i=0; i<1; ++i)
 		{
 			playerDeskPai.Fapai(1, true);
-			playerHandsPai.Fapai(zhuangIdx, (int)13);
+			playerHandsPai.Fapai(zhuangIdx, 13);
 			zhuangIdx = (byte)((zhuangIdx + 1) % 2);
 			yield return new WaitForSeconds(aniDeltaTime);
 		}
@@ -1192,16 +1192,13 @@ public class GameRun : MonoBehaviour
 		if(palyeridx == 0)	//轮到自己
 		{
 			byte paival = mjHelper.checkBuhua();
-            byte opt;
-			if(paival != (byte)0)
+			if(paival != 0)
 			{
-                opt = (byte)BuhuaArg.SEND;
-				GameMsg.Self.SendMsg_4_13(opt, paival);	//继续补花
+				GameMsg.Self.SendMsg_4_13((byte)BuhuaArg.SEND, paival);	//继续补花
 			}
 			else
 			{
-                opt = (byte)BuhuaArg.NOTIFY;
-				GameMsg.Self.SendMsg_4_13(opt, paival);	//告诉后台自己补花完成
+				GameMsg.Self.SendMsg_4_13((byte)BuhuaArg.NOTIFY, paival);	//告诉后台自己补花完成
 			}
 		}
 		yield return 1;
@@ -1237,14 +1234,14 @@ public class GameRun : MonoBehaviour
 			
 			playerHandsPai.SortHandsPai(palyeridx, false);
 			playerHandsPai.Qipai(palyeridx, oper, pai);
-			if(palyeridx == (byte)0)	//操作是自己
+			if(palyeridx == 0)	//操作是自己
 			{
 				playerHandsPai.OpenEvents(false);
 				yield return new WaitForSeconds(0.3f);
 			}
 		}
 		
-		if(palyeridx == (byte)0)	//操作玩家是自己
+		if(palyeridx == 0)	//操作玩家是自己
 		{
 			byte buhuapai = mjHelper.checkBuhua();
 			if(buhuapai != 0 && oper != PaiOper.OPER_HAIDILAO)

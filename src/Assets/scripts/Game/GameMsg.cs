@@ -102,8 +102,7 @@ public class GameMsg : MonoBehaviour
     {
         MessageDate d = new MessageDate();
         MessageManage.InitMessageHead(d, 4, 10);
-        byte id = Desk.GetMySiteID();
-        d.WriteDate(id);
+        d.WriteDate(Desk.GetMySiteID());
         MessageManage.SendMessage(d);
     }
 
@@ -111,8 +110,7 @@ public class GameMsg : MonoBehaviour
     {
         MessageDate d = new MessageDate();
         MessageManage.InitMessageHead(d, 4, 11);
-        byte id = Desk.GetMySiteID();
-        d.WriteDate(id);
+        d.WriteDate(Desk.GetMySiteID());
         MessageManage.SendMessage(d);
     }
 
@@ -120,8 +118,7 @@ public class GameMsg : MonoBehaviour
     {
         MessageDate d = new MessageDate();
         MessageManage.InitMessageHead(d, 4, 13);
-        byte id = Desk.GetMySiteID();
-        d.WriteDate(id);
+        d.WriteDate(Desk.GetMySiteID());
 
         d.WriteDate(oper);
         d.WriteDate(pai);
@@ -134,8 +131,7 @@ public class GameMsg : MonoBehaviour
         MessageDate d = new MessageDate();
         MessageManage.InitMessageHead(d, 4, 21);
 
-        byte id = Desk.GetMySiteID();
-        d.WriteDate(id);
+        d.WriteDate(Desk.GetMySiteID());
         d.WriteDate((byte)oper);
         d.WriteDate(pai);
         d.WriteDate(type);
@@ -210,39 +206,39 @@ public class GameMsg : MonoBehaviour
     private void DealMsg_4_11(MessageDate msg)
     {
         byte sendID = msg.ReadByte();
-        byte fangzhu = msg.ReadByte();
-        byte faNum = msg.ReadByte();
-        List<byte> fanerzi = new List<byte>();
+        byte pizi = msg.ReadByte();
+        byte laiziNum = msg.ReadByte();
+        List<byte> laiziArr = new List<byte>();
 
-        for (int i = 0; i < faNum; i++)
+        for (int i = 0; i < laiziNum; i++)
         {
-            fanerzi.Add(msg.ReadByte());
+            laiziArr.Add(msg.ReadByte());
         }
-        byte useNum = msg.ReadByte();
-        List<byte> usedPai = new List<byte>();
-        for (int i = 0; i < useNum; i++)
+        byte gangNum = msg.ReadByte();
+        List<byte> gangArr = new List<byte>();
+        for (int i = 0; i < gangNum; i++)
         {
             byte temp = msg.ReadByte();
-            if (!fanerzi.Contains(temp))
-                usedPai.Add(temp);
+            if (!laiziArr.Contains(temp))
+                gangArr.Add(temp);
         }
-        GameRun.Self.G_Fanlaizi(fangzhu, fanerzi, usedPai);
+        GameRun.Self.G_Fanlaizi(pizi, laiziArr, gangArr);
     }
 
     private void DealMsg_4_12(MessageDate msg)
     {
-        int index = msg.ReadInt32();//与财富有关的索引
-        byte caifu = msg.ReadByte();
-        GameRun.Self.G_SetCaifu(index, caifu);
+        int caifu = msg.ReadInt32();//与财富有关的索引
+        byte jbci = msg.ReadByte();
+        GameRun.Self.G_SetCaifu(caifu, jbci);
     }
 
     private void DealMsg_4_13(MessageDate msg)
     {
         byte sendID = msg.ReadByte();
         byte send = Desk.GetPlayerIndexBySiteId(sendID);
+        byte opt = msg.ReadByte();
         byte pai = msg.ReadByte();
-        byte buhuaNum = msg.ReadByte();
-        GameRun.Self.G_BuHua(send, pai, buhuaNum);
+        GameRun.Self.G_BuHua(send, opt, pai);
 
     }
 
@@ -259,10 +255,10 @@ public class GameMsg : MonoBehaviour
         byte send = msg.ReadByte();
         PaiOper type = (PaiOper)msg.ReadInt32();
         byte pai = msg.ReadByte();
-        int jushu = msg.ReadInt32();
+        int leftnum = msg.ReadInt32();
 
         byte index = Desk.GetPlayerIndexBySiteId(send);
-        GameRun.Self.G_Qipai(index, type, pai, jushu);
+        GameRun.Self.G_Qipai(index, type, pai, leftnum);
     }
 
     private void DealMsg_4_21(MessageDate msg)
@@ -270,23 +266,23 @@ public class GameMsg : MonoBehaviour
         byte sendID = msg.ReadByte();
         PaiOper type = (PaiOper)msg.ReadByte();
         byte pai = msg.ReadByte();
-        byte jushu = msg.ReadByte();
+        byte hold = msg.ReadByte();
         byte send = Desk.GetPlayerIndexBySiteId(sendID);
-        GameRun.Self.G_Oper(send, type, pai, jushu);
+        GameRun.Self.G_Oper(send, type, pai, hold);
     }
 
     private void DealMsg_4_22(MessageDate msg)
     {
         byte sendID = msg.ReadByte();//操作者
-        byte mjType = msg.ReadByte();
-        long score = msg.ReadInt64();//积分加颜色加（奖励）分==总和
-        long totalScore = msg.ReadInt64();//总积分
-        long talei = msg.ReadInt64();//过张累加分
+        byte ret = msg.ReadByte();
+        long hutype0 = msg.ReadInt64();
+        long hutype1 = msg.ReadInt64();
+        long hutype2 = msg.ReadInt64();
 
         byte user = Desk.GetPlayerIndexBySiteId(sendID);
         if (user == 0)
         {
-            GameRun.Self.mjHelper.AskHuCallBack(mjType, score, totalScore, talei);
+            GameRun.Self.mjHelper.AskHuCallBack(ret, hutype0, hutype1, hutype2);
         }
 
     }
@@ -295,33 +291,33 @@ public class GameMsg : MonoBehaviour
     {
         byte id = msg.ReadByte();
         byte send = Desk.GetPlayerIndexBySiteId(id);
-        List<byte> myhandpai = new List<byte>();
+        List<byte> djhandpai = new List<byte>();
         for (byte i = 0; i < 54; i++)
         {
             int n = msg.ReadInt32();
             for (int j = 0; j < n; j++)
             {
-                myhandpai.Add(i);
+                djhandpai.Add(i);
             }
         }
-        byte huaNum = msg.ReadByte();
-        List<byte> hua = new List<byte>();
-        for (byte i = 0; i < huaNum; i++)
+        byte angangNum = msg.ReadByte();
+        List<byte> angang = new List<byte>();
+        for (byte i = 0; i < angangNum; i++)
         {
-            hua.Add(msg.ReadByte());
+            angang.Add(msg.ReadByte());
         }
         byte num = msg.ReadByte();
-        GameRun.Self.G_Tingpai(send, myhandpai, hua, num);
+        GameRun.Self.G_Tingpai(send, djhandpai, angang, num);
     }
 
     private void DealMsg_4_48(MessageDate msg)
     {
         byte id = msg.ReadByte();
-        byte sendID = Desk.GetPlayerIndexBySiteId(id);
-        if (sendID == 0)
+        byte index = Desk.GetPlayerIndexBySiteId(id);
+        if (index == 0)
         {
             GameHuRet temp = new GameHuRet();
-            temp.userNames[sendID] = Desk.Players[sendID].Nick;
+            temp.userNames[index] = Desk.Players[index].Nick;
             temp.fangjiandijin = msg.ReadInt32();
             temp.caifubeilv = msg.ReadInt32();
             msg.ReadInt32();
@@ -489,18 +485,18 @@ public class GameMsg : MonoBehaviour
     private void DealMsg_4_60(MessageDate msg)
     {
         byte playerNum = msg.ReadByte();
-        byte[] sevenCard = new byte[2];
-        byte[] sevenCardSend = new byte[2];
-        msg.ReadDate(ref sevenCard);
+        byte[] siteHands = new byte[2];
+        byte[] hands = new byte[2];
+        msg.ReadDate(ref siteHands);
         byte send;
         for (byte i = 0; i < 2; i++)
         {
             send = Desk.GetPlayerIndexBySiteId(i);
-            sevenCardSend[send] = sevenCard[i];
+            hands[send] = siteHands[i];
         }
         List<byte> cards = new List<byte>();
         send = 0;
-        while (send < sevenCardSend[0])
+        while (send < hands[0])
         {
             byte pai = msg.ReadByte();
             byte pnum = msg.ReadByte();
@@ -510,51 +506,51 @@ public class GameMsg : MonoBehaviour
             }
             send += pnum;
         }
-        byte[] gui4 = new byte[4];
-        msg.ReadDate(ref gui4);
-        byte zhuangid = msg.ReadByte();
-        byte arr_wanfa_Num = msg.ReadByte();
-        List<byte> arr_wanfa = new List<byte>();
-        for (int i = 0; i < arr_wanfa_Num; i++)
+        byte[] saizi = new byte[4];
+        msg.ReadDate(ref saizi);
+        byte pizi = msg.ReadByte();
+        byte laiziNum = msg.ReadByte();
+        List<byte> laiziArr = new List<byte>();
+        for (int i = 0; i < laiziNum; i++)
         {
-            arr_wanfa.Add(msg.ReadByte());
+            laiziArr.Add(msg.ReadByte());
         }
 
-        byte arr_had_pao_num = msg.ReadByte();
-        List<byte> arr_had_pao = new List<byte>();
-        for (int i = 0; i < arr_had_pao_num; i++)
+        byte gangNum = msg.ReadByte();
+        List<byte> gangArr = new List<byte>();
+        for (int i = 0; i < gangNum; i++)
         {
-            byte paotmp = msg.ReadByte();
-            if (!arr_wanfa.Contains(paotmp))
+            byte temp = msg.ReadByte();
+            if (!laiziArr.Contains(temp))
             {
-                arr_had_pao.Add(paotmp);
+                gangArr.Add(temp);
             }
         }
 
-        byte listFCNum = msg.ReadByte();
-        List<byte[]> list_FanChi = new List<byte[]>();
-        for (int i = 0; i < listFCNum; i++)
+        byte dachuNum = msg.ReadByte();
+        List<byte[]> dachuArr = new List<byte[]>();
+        for (int i = 0; i < dachuNum; i++)
         {
 
             byte[] one = new byte[4];
             msg.ReadDate(ref one);
-            list_FanChi.Add(one);
+            dachuArr.Add(one);
 
         }
-        byte caifubeilv = msg.ReadByte();
-        byte isfirstmohu = msg.ReadByte();
-        byte currIndex = Desk.GetPlayerIndexBySiteId(msg.ReadByte());
-        int currCoin0 = msg.ReadInt32();
-        byte hucount = msg.ReadByte();
-        byte fenglv = msg.ReadByte();
-        byte huyaoshu = msg.ReadByte();
-        byte needyao1 = msg.ReadByte();
-        byte needyao2 = msg.ReadByte();
-        byte huruletype = msg.ReadByte();
-        GameRun.Self.G_ReConnect(sevenCardSend, cards, isfirstmohu, currIndex,
-            gui4, zhuangid, arr_wanfa, arr_had_pao, currCoin0,
-            list_FanChi, caifubeilv, hucount, fenglv, huyaoshu,
-            needyao1, needyao2, huruletype);
+        byte waitfor = msg.ReadByte();
+        byte leftNum = msg.ReadByte();
+        byte zhuangidx = Desk.GetPlayerIndexBySiteId(msg.ReadByte());
+        int caifu = msg.ReadInt32();
+        byte jbci = msg.ReadByte();
+        byte yijbci = msg.ReadByte();
+        byte ting0 = msg.ReadByte();
+        byte ting1 = msg.ReadByte();
+        byte lastpai = msg.ReadByte();
+        byte lastpai1 = msg.ReadByte();
+        GameRun.Self.G_ReConnect(hands, cards, leftNum, zhuangidx,
+            saizi, pizi, laiziArr, gangArr, caifu,
+            dachuArr, waitfor, jbci, yijbci, ting0,
+            ting1, lastpai, lastpai1);
     }
 
     private void DealMsg_4_100(MessageDate msg)
