@@ -19,8 +19,7 @@ public class SendGiftItem : MonoBehaviour
 		if(val!=null)
 		{
 			this.gameObject.SetActive(true);
-			SrcItemConfig SrcItem =  GameConfig.SrcItemList;
-			ItemSrc temp = SrcItem.GetSrcItemById(int.Parse(val.toolid));
+			ItemSrc temp = GameConfig.SrcItemList.GetSrcItemById(int.Parse(val.toolid));
 			Icoimg.mainTexture = temp.GetItemIco();
 			lbname.text = temp.SrcName;
 			lbmsg.text = ConstString.Constring.strSendTo+val.ToNick;

@@ -110,8 +110,7 @@ public class MyChatItem : MonoBehaviour
 	{
 		if(Voice!=string.Empty)
 		{
-			ChatSoundInfo temp = new ChatSoundInfo();
-			MessageLogic.instance.StartCoroutine(GameWWW.LyxWWW(Voice,null,5,10,0,DownLoadSoundFinish,temp));
+			MessageLogic.instance.StartCoroutine(GameWWW.LyxWWW(Voice,null,5,10,0,DownLoadSoundFinish,new ChatSoundInfo()));
 		}
 	}
 
@@ -123,8 +122,7 @@ public class MyChatItem : MonoBehaviour
 			if(www.bytes.Length>0)
 			{
 
-				byte[] b = Zip.UnZipDate(www.bytes);
-				SoundHelper.Self.PlaySound(b,false);
+				SoundHelper.Self.PlaySound(Zip.UnZipDate(www.bytes),false);
 				lbsms1.text = ConstString.Constring.strBoFangYuYin1;
 				lbsms0.text = ConstString.Constring.strBoFangYuYin1;
 			}

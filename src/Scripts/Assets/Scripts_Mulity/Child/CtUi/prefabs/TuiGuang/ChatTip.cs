@@ -38,7 +38,7 @@ public class ChatTip : MonoBehaviour {
 
     RecordSound record;
     bool isBegin = false;
-    float timejishi = 6f;
+    float timejishi = RecordSound.MaxSeconds;
     int soundstate = 10;
     private static ChatTip self=null;
 	public static ChatTip Self{
@@ -328,7 +328,7 @@ public class ChatTip : MonoBehaviour {
         record = new RecordSound(audio);
         isBegin = true;
 
-        timejishi = 6;
+        timejishi = RecordSound.MaxSeconds;
         SPsendyuyin.spriteName = "gbtn2";
         lbyuyin.text = ConstString.Constring.strYuYinBtn2;
         daojishi.gameObject.SetActive(true);
@@ -374,8 +374,7 @@ public class ChatTip : MonoBehaviour {
             daojishi.gameObject.SetActive(false);
             if (record != null && soundstate == 10)
             {
-                byte[] data = record.EndMicrophone();
-                UploadFile(data);
+                UploadFile(record.EndMicrophone());
                 record = null;
             }
         }
@@ -470,10 +469,10 @@ public class ChatTip : MonoBehaviour {
         this.gameObject.SetActive(false);
     }
 
-    bool GetNoralTime(string now)
+    bool GetNoralTime(string stime)
     {
         int time = OperWWW.Self.ConvertDateTimeInt(System.DateTime.Now);
-        int sendtime = Int32.Parse(now);
+        int sendtime = Int32.Parse(stime);
         if (time - sendtime > 604800)//消息时间超出7天
         {
             return true;

@@ -67,7 +67,7 @@ public class CtrlTips : UIFrmBase
         objSelf.SetActive(true);
         CtrlTips.Self.CloseAll();
         CloseTip();
-        float buili = (float)normalScreenHeight / (float)normalScreenWidth;
+        float buili = (float)normalScreenHeight / normalScreenWidth;
         if (Math.Abs(buili - 0.75f) < AniTime)
         {
             objSelf.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
@@ -446,8 +446,7 @@ public class CtrlTips : UIFrmBase
         if (isBingo)
         {
             string[] bingos = ret.Split('_');
-            int number = int.Parse(bingos[1]);
-            myCaishen.ShowIdx(1, bingos[0] + ConstString.CoinName[number]);
+            myCaishen.ShowIdx(1, bingos[0] + ConstString.CoinName[int.Parse(bingos[1])]);
         }
         else
         {
