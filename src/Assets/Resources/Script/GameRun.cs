@@ -983,10 +983,10 @@ public class GameRun : MonoBehaviour
             Hupai[0] = mjHelper.djhupai(mypai, lastpai);
             currDeskData.retHu[currDeskData.TingHuVal] = Hupai[0];
         }
-		byte dctask = 100;
+		byte dclast = 100;
 		if(waitfor > 1)
 		{
-			dctask = siteidxs[dachuArr[dachuArr.Count-1][1]];	//最后一次出牌的siteid
+			dclast = siteidxs[dachuArr[dachuArr.Count-1][1]];	//最后一次出牌的siteid
 		}	
 		
 		//初始化HandsPai
@@ -997,7 +997,7 @@ public class GameRun : MonoBehaviour
 		playerCpgPai.ReConnect(cpgpai, cpgOper);
 		playerBuhuaPai.ReConncet(buhua);
 		playerDeskPai.ReConncet(zhuangidx, saizi, leftNum, gangcount, pizi);
-		playerDachupai.ReConncet(dapai, dctask);
+		playerDachupai.ReConncet(dapai, dclast);
 		
 		//判断辅助工具
 		mjHelper.ReConncet(laiziArr, gangArr, mypai, cpgpai[0], cpgOper[0]);

@@ -458,10 +458,10 @@ public class GameMsg : MonoBehaviour
             pIndex[i] = (byte)huseat;
             ChuMen[i] = hucount;
             temp.Caifubeilv = GameString.cnString.Sf_djjb + ":" + fangyi.ToString() + GameString.cnString.Sf_bei;
-            long my = Desk.Players[pIndex[i]].m_Coin0;
+            long coin0 = Desk.Players[pIndex[i]].m_Coin0;
             long limtMin = Room.GetRoomTypeByRoomIndex(Room.currRoomInfo.roomIndex).
             LimitCoin[Room.currRoomInfo.coinType].limitMin;
-            long shengyu = my + changeNum;
+            long shengyu = coin0 + changeNum;
             if (shengyu < limtMin)
             {
                 temp.isdafei[pIndex[i]] = true;
